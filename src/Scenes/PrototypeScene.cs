@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Scenes
+{
+	public static class PrototypeScene
+	{
+		public static void Build()
+		{
+		}
+	}
+}

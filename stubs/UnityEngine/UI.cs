@@ -1,0 +1,220 @@
+// Stand-in for Unity's events and UI (UnityEngine.Events, UnityEngine.UI, UnityEngine.EventSystems):
+// UnityEvent, Graphic, Text, Image, Button, InputField, ScrollRect, BaseInput, StandaloneInputModule.
+// Nothing is drawn; texts and colours are kept for `show` and for the scripts that read them back.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	/// <summary>Its listeners stand for the Inspector wiring (the scene builder adds them) and runtime ones.</summary>
+	[Serializable]
+	public class UnityEvent
+	{
+		[SerializeField] List<UnityAction> calls = new List<UnityAction>();
+		public void AddListener(UnityAction a) => calls.Add(a);
+		public void RemoveListener(UnityAction a) => calls.Remove(a);
+		public void RemoveAllListeners() => calls.Clear();
+		public int GetPersistentEventCount() => calls.Count;
+		public void Invoke() { foreach (var c in calls.ToList()) c(); }
+	}
+
+	[Serializable]
+	public class UnityEvent<T0>
+	{
+		[SerializeField] List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> a) => calls.Add(a);
+		public void RemoveListener(UnityAction<T0> a) => calls.Remove(a);
+		public void RemoveAllListeners() => calls.Clear();
+		public void Invoke(T0 v) { foreach (var c in calls.ToList()) c(v); }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class UIBehaviour : MonoBehaviour
+	{
+		protected virtual void Awake() { }
+		protected virtual void OnEnable() { }
+		protected virtual void Start() { }
+		protected virtual void OnDisable() { }
+		protected virtual void OnDestroy() { }
+	}
+
+	/// <summary>The input a UI module reads; scripts override mousePosition.</summary>
+	public class BaseInput : UIBehaviour
+	{
+		public virtual Vector2 mousePosition => Input.mousePosition;
+		public virtual bool GetMouseButtonDown(int b) => Input.GetMouseButtonDown(b);
+		public virtual bool GetMouseButton(int b) => Input.GetMouseButton(b);
+		public virtual bool GetMouseButtonUp(int b) => Input.GetMouseButtonUp(b);
+	}
+
+	public class BaseInputModule : UIBehaviour
+	{
+		[NonSerialized] BaseInput over, own;
+		public BaseInput inputOverride { get => over; set => over = value; }
+		public BaseInput input => over != null ? over : own ?? (own = GetComponent<BaseInput>() ?? gameObject.AddComponent<BaseInput>());
+	}
+	public class PointerInputModule : BaseInputModule { }
+	public class StandaloneInputModule : PointerInputModule { }
+
+	public class EventSystem : UIBehaviour
+	{
+		public static EventSystem current;
+		public GameObject currentSelectedGameObject { get; private set; }
+		protected override void OnEnable() { current = this; }
+		public void SetSelectedGameObject(GameObject g) => currentSelectedGameObject = g;
+		/// <summary>The position the UI sees: the module's input, so a script's BaseInput override counts.</summary>
+		public static Vector2 PointerPosition()
+		{
+			var m = Object.FindObjectOfType<BaseInputModule>();
+			return m != null ? m.input.mousePosition : (Vector2)Input.mousePosition;
+		}
+	}
+
+	public class PointerEventData { public Vector2 position; public GameObject pointerEnter; }
+	public interface IEventSystemHandler { }
+	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData e); }
+	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData e); }
+	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
+}
+
+namespace UnityEngine.UI
+{
+	/// <summary>Any component whose text the host's `show` prints.</summary>
+	public interface IShownText { string Shown { get; } }
+
+	public class Graphic : UIBehaviour
+	{
+		public Color color = Color.white;
+		public bool raycastTarget = true;
+		public RectTransform rectTransform => transform as RectTransform;
+		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color.a = alpha;
+		public void CrossFadeColor(Color c, float duration, bool ignoreTimeScale, bool useAlpha) => color = c;
+	}
+	public class MaskableGraphic : Graphic { }
+
+	public class Text : MaskableGraphic, IShownText
+	{
+		public string text = "";
+		public Font font;
+		public int fontSize = 14;
+		public FontStyle fontStyle;
+		public TextAnchor alignment;
+		string IShownText.Shown => text;
+	}
+	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite;
+		public float fillAmount = 1;
+		public Type type;
+		public enum Type { Simple, Sliced, Tiled, Filled }
+	}
+	public class RawImage : MaskableGraphic { public Texture texture; }
+
+	[Serializable]
+	public struct SpriteState
+	{
+		public Sprite highlightedSprite, pressedSprite, selectedSprite, disabledSprite;
+	}
+
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable = true;
+		public Graphic targetGraphic;
+		public SpriteState spriteState;
+		public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
+		public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
+	}
+
+	public class Button : Selectable
+	{
+		[Serializable] public class ButtonClickedEvent : Events.UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+
+	public class Toggle : Selectable
+	{
+		public bool isOn;
+		public Events.UnityEvent<bool> onValueChanged = new Events.UnityEvent<bool>();
+	}
+
+	/// <summary>Typed characters go through onValidateInput ('\0' drops one); Return while focused sends '\n'.</summary>
+	public class InputField : Selectable, IShownText
+	{
+		public delegate char OnValidateInput(string text, int charIndex, char addedChar);
+		public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
+		[Serializable] public class SubmitEvent : Events.UnityEvent<string> { }
+		public string text = "";
+		public LineType lineType;
+		public int characterLimit;
+		public Text textComponent;
+		public OnValidateInput onValidateInput;
+		public SubmitEvent onEndEdit = new SubmitEvent();
+		public SubmitEvent onValueChanged = new SubmitEvent();
+		[NonSerialized] bool focused;
+		public bool isFocused => focused && isActiveAndEnabled;
+		public void ActivateInputField() => focused = true;
+		public void DeactivateInputField() => focused = false;
+		string IShownText.Shown => text;
+		void LateUpdate() { if (textComponent != null) textComponent.text = text; }
+
+		/// <summary>The focused field takes the typed text; Return is a '\n'.</summary>
+		public static void Type(string typed)
+		{
+			var f = Engine.All<InputField>().FirstOrDefault(i => i.isFocused);
+			if (f == null) return;
+			foreach (var ch in typed) f.Append(ch);
+		}
+		void Append(char ch)
+		{
+			if (characterLimit > 0 && text.Length >= characterLimit) return;
+			if (onValidateInput != null) ch = onValidateInput(text, text.Length, ch);
+			if (ch == '\0') return;
+			if (ch == '\n' && lineType != LineType.MultiLineNewline) { onEndEdit.Invoke(text); return; }
+			text += ch;
+			onValueChanged.Invoke(text);
+		}
+		void Update() { if (isFocused && Input.GetKeyDown(KeyCode.Return)) Append('\n'); }
+	}
+
+	public class ScrollRect : UIBehaviour
+	{
+		public RectTransform content;
+		public Vector2 normalizedPosition;
+		public float verticalNormalizedPosition { get => normalizedPosition.y; set => normalizedPosition.y = value; }
+		public float horizontalNormalizedPosition { get => normalizedPosition.x; set => normalizedPosition.x = value; }
+	}
+}
+
+namespace UnityEngine
+{
+	using UnityEngine.UI;
+
+	public static partial class Engine
+	{
+		/// <summary>The EventSystem's part: clicks the active Button named name, or showing (on itself or beside it) a text that reads name.</summary>
+		public static bool Click(string name)
+		{
+			var buttons = All<Button>().Where(b => b.isActiveAndEnabled && b.interactable).ToList();
+			bool Reads(GameObject g) => g.GetComponentsInChildren<IShownText>().Any(t => t.Shown == name);
+			var hit = buttons.FirstOrDefault(b => b.name == name) ?? buttons.FirstOrDefault(b => Reads(b.gameObject))
+				?? buttons.FirstOrDefault(b => b.transform.parent != null && b.transform.parent.childCount <= 3 && Reads(b.transform.parent.gameObject));
+			if (hit == null) return false;
+			hit.onClick.Invoke();
+			return true;
+		}
+
+		/// <summary>Every active text: its object's path and the text.</summary>
+		public static List<string> Show() => All<Component>().Where(c => c is IShownText && ((Behaviour)c).isActiveAndEnabled)
+			.Select(c => $"{c.gameObject.Path}: {((IShownText)c).Shown}").ToList();
+	}
+}
