@@ -47,7 +47,7 @@ public static class Program
 			case "hold": Engine.KeyDown(Enum.Parse<KeyCode>(parts[1])); Engine.Frame(); break;
 			case "release": Engine.KeyUp(Enum.Parse<KeyCode>(parts[1])); Engine.Frame(); break;
 			case "mouse": Engine.Mouse(float.Parse(parts[1]), float.Parse(parts[2])); Engine.Frame(); break;
-			case "axis": Engine.Axis(parts[1], float.Parse(parts[2])); break;
+			case "axis": Engine.Axis(string.Join(' ', parts.Skip(1).SkipLast(1)), float.Parse(parts[^1])); break;
 			case "type": InputField.Type(line.Substring(5)); Engine.Frame(); break;
 			case "ui": if (!Engine.Click(rest(1))) Console.WriteLine("no button " + rest(1)); Engine.Frame(); break;
 			case "show": foreach (var s in Engine.Show()) Console.WriteLine(s); break;
@@ -65,6 +65,8 @@ public static class Program
 		{
 			var f = c.GetType().GetField(field);
 			if (f != null) return Format(f.GetValue(c));
+			var p = c.GetType().GetProperty(field);
+			if (p != null && p.GetIndexParameters().Length == 0) return Format(p.GetValue(c));
 		}
 		throw new ArgumentException("no field " + field);
 	}

@@ -37,7 +37,7 @@ public abstract class SceneTest : IDisposable
 
 	public void Dispose()
 	{
-		Assert.Empty(Engine.Errors);
+		Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
 		Engine.Reset();
 		try { Directory.Delete(Data, true); } catch (IOException) { }
 	}

@@ -445,7 +445,7 @@ namespace LanvoLix {
 				else {
 					SaveLoadManager.main.gameSaveData.regionsSaveData [CsvImporter.main.regions.IndexOf (currentRegion)].countriesSaveData [countryID].completed = true;
 					SaveLoadManager.main.gameSaveData.regionsSaveData [CsvImporter.main.regions.IndexOf (currentRegion)].completed = true;
-					SaveLoadManager.main.RegionComplete(0);
+					SaveLoadManager.main.RegionComplete(regionID);
 					regionFinished = true;
 
 					changedCountry = false;
@@ -703,9 +703,9 @@ namespace LanvoLix {
 			Debug.Log ("COUNTRY MAXED");
 			countryMax.SetActive (false);
 			countryMax.SetActive (true);
-			// Alternates the two country-max clips by countryPlayed. Nothing shown here ever
-			// changes that counter, so "Max_Country" is always chosen.
+			// Alternates the two country-max clips by countryPlayed.
 			AudioClip maxCountry = SoundManager.main.GetClipByName(countryPlayed % 2 == 0 ? "Max_Country" : "Max_Country2");
+			countryPlayed++;
 			maxCountryAudio.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
 			if(_play) maxCountryAudio.PlayOneShot (maxCountry);
 		}

@@ -202,7 +202,6 @@ namespace Scenes
 				var body = SceneLoader.Make("Body", chip.transform);
 				body.AddComponent<MeshRenderer>().sharedMaterial = data.regionColors[0].chipMaterial;
 				body.AddComponent<Light>();
-				chip.SetActive(false);
 				gm.chips.Add(chip);
 			}
 

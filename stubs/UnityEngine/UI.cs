@@ -207,7 +207,8 @@ namespace UnityEngine
 			var buttons = All<Button>().Where(b => b.isActiveAndEnabled && b.interactable).ToList();
 			bool Reads(GameObject g) => g.GetComponentsInChildren<IShownText>().Any(t => t.Shown == name);
 			var hit = buttons.FirstOrDefault(b => b.name == name) ?? buttons.FirstOrDefault(b => Reads(b.gameObject))
-				?? buttons.FirstOrDefault(b => b.transform.parent != null && b.transform.parent.childCount <= 3 && Reads(b.transform.parent.gameObject));
+				?? buttons.Where(b => b.transform.parent != null && b.transform.parent.childCount <= 3 && Reads(b.transform.parent.gameObject))
+					.OrderByDescending(b => b.gameObject.Path.Count(c => c == '/')).FirstOrDefault(); // the nearest to the text is on top
 			if (hit == null) return false;
 			hit.onClick.Invoke();
 			return true;

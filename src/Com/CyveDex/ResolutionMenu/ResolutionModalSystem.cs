@@ -361,6 +361,7 @@ namespace Com.CyveDex.ResolutionMenu
 
             // Starts at the configured number of seconds. Each step shows the remaining time, then
             // waits one second.
+            StopAllCoroutines();
             StartCoroutine(CountDownToRevert(secondsToWaitBeforeReverting, lastResolution, lastFullScreenMode));
         }
 
