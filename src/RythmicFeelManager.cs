@@ -218,8 +218,8 @@ public class RythmicFeelManager : MonoBehaviour
         PlayMakerUtils.SendEventToGameObjectFsmByName(null, rfFSM, "RF", "RF");
         if (GetAmountOfLastRightAnswers() < amountOfAnswersNeeded - 1)
 		{
-			// Pitch rises from 0.9 by 0.2/(needed-2) per step; correctAnswersInARow is never
-			// raised here, so it stays at 0.9. amountOfAnswersNeeded of 2 divides by zero.
+			// Pitch rises from 0.9 by 0.2/(needed-2) per answer on the beat.
+			// amountOfAnswersNeeded of 2 divides by zero.
 			audioSource.pitch = 0.9f + (correctAnswersInARow * (0.2f / (amountOfAnswersNeeded - 2)));
 			audioSource.PlayOneShot(correctAnswer);
 		}
@@ -228,6 +228,7 @@ public class RythmicFeelManager : MonoBehaviour
 			audioSource.pitch = 1.0f;
 			audioSource.PlayOneShot(correctAnswer14);
 		}
+		correctAnswersInARow++;
 		if (GetAmountOfLastRightAnswers() == amountOfAnswersNeeded)
 		{
 			audioSource.pitch = 1.0f;
@@ -289,6 +290,7 @@ public class RythmicFeelManager : MonoBehaviour
 
 	public void PlayIncorrectAnswer()
 	{
+		correctAnswersInARow = 0;
 		audioSource.PlayOneShot(incorrectAnswer);
 	}
 

@@ -41,7 +41,6 @@ namespace LanvoLix
         }
         public void InitKeyCode()
         {
-            // Sell has no case here, so it keeps the Inspector value of assignedKeyCodeID.
             switch (shortcutType)
             {
                 case ShortcutType.System:
@@ -86,6 +85,9 @@ namespace LanvoLix
                     {
                         assignedKeyCodeID = SaveLoadManager.main.saveData.settingsData.settingsShortcut;
                     }
+                    break;
+                case ShortcutType.Sell:
+                    assignedKeyCodeID = SaveLoadManager.main.saveData.settingsData.sellShortcut;
                     break;
             }
             text.text = string.Format("SHORTCUT: [ {0} ]", ShortcutManager.main.allowedShortcutKeys[assignedKeyCodeID]);
@@ -142,14 +144,14 @@ namespace LanvoLix
             {
                 case ShortcutType.System:
 
-                    if (i == SaveLoadManager.main.saveData.settingsData.settingsShortcut) //Shortcuts cant be equal
+                    if (i == SaveLoadManager.main.saveData.settingsData.settingsShortcut || i == SaveLoadManager.main.saveData.settingsData.sellShortcut) //Shortcuts cant be equal
                     {
                         return false;
                     }
                     break;
                 case ShortcutType.Settings:
 
-                    if (i == SaveLoadManager.main.saveData.settingsData.systemShortcut) //Shortcuts cant be equal
+                    if (i == SaveLoadManager.main.saveData.settingsData.systemShortcut || i == SaveLoadManager.main.saveData.settingsData.sellShortcut) //Shortcuts cant be equal
                     {
                         return false;
                     }
@@ -187,8 +189,6 @@ namespace LanvoLix
                 nextSeq = 1;
             }
             StartCoroutine(IEaseOutLight(lightFrom, lightTo, 0.2f));
-            // Only System and Settings are stored. For Sell the choice lives only in
-            // assignedKeyCodeID and the label.
             switch (shortcutType)
             {
                 case ShortcutType.System:                
@@ -196,6 +196,9 @@ namespace LanvoLix
                     break;
                 case ShortcutType.Settings:
                     SaveLoadManager.main.saveData.settingsData.settingsShortcut = assignedKeyCodeID;
+                    break;
+                case ShortcutType.Sell:
+                    SaveLoadManager.main.saveData.settingsData.sellShortcut = assignedKeyCodeID;
                     break;
             }
             SaveLoadManager.main.Save();

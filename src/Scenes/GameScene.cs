@@ -296,6 +296,7 @@ namespace Scenes
 			// What the scene's FSMs do when the run ends.
 			mainFsm.GetComponent<PlayMakerFSM>().On("TIMER_END", gm.FinishTheTimer);
 			mainFsm.GetComponent<PlayMakerFSM>().On("REGION_COMPLETE", gm.FinishTheTimer);
+			mainFsm.GetComponent<PlayMakerFSM>().On("RF", () => rf.StartCoroutine(rf.IActivateRF()));
 		}
 
 		static void Send(GameObject go, string fsm, string evt) => PlayMakerUtils.SendEventToGameObjectFsmByName(null, go, fsm, evt);

@@ -21,7 +21,7 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		public int value;
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Button3d", "Ground", "Player" };
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Button3d", "Ground", "Player", "DESC1", "DESC2" };
 		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 		public static int NameToLayer(string name) => Array.IndexOf(names, name);
