@@ -3,7 +3,7 @@ using LanvoLix;
 using UnityEngine;
 using Xunit;
 
-public class ImporterAndSkillsTests : SceneTest
+public class CsvImporterTests : SceneTest
 {
 	[Fact]
 	public void CsvImporterReadsEachFileIntoARegion()
