@@ -271,7 +271,7 @@ public class GameTests : SceneTest
 		Assert.Single(Save.gameSaveData.regionsSaveData[0].countriesSaveData[0].sattelitesSaveData[0].r);
 		Assert.Equal(1, Save.statistics.wrongFlippedScreen);
 		Assert.Equal(reaction, Save.statistics.AverageReaction(), 3);
-		Assert.Equal(2, SoundManager.main.audioVolume);
+		Assert.Equal(0.4f, SoundManager.main.audioVolume, 3);
 		Assert.Equal(DataManager.main.regionInfos[0].satMaxData, Gm.grandTotalDataCollected);
 	}
 

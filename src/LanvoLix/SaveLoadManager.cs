@@ -128,8 +128,8 @@ namespace LanvoLix
                     // null-checked, while GameManager and Screen are used unconditionally.
                     if (SoundManager.main != null)
                     {
-                        SoundManager.main.SetAudioVolume(saveData.settingsData.audio);
-                        SoundManager.main.SetMusicVolume(saveData.settingsData.music);
+                        SoundManager.main.SetAudioVolume(saveData.settingsData.audio * 0.2f);
+                        SoundManager.main.SetMusicVolume(saveData.settingsData.music * 0.2f);
                     }
  
                     // The stored flag is windowed, so fullscreen is passed as its negation.

@@ -130,12 +130,12 @@ namespace Scenes
 			sui.buttonLayers = LayerMask.GetMask("UI");
 			sui.easeInCubic = AnimationCurve.Linear(0, 0, 1, 1);
 			var percents = new[] { "0%", "20%", "40%", "60%", "80%", "100%" };
-			SettingRow(st.transform, "Quality", "QUALITY", SettingType.Quality, 850, QualitySettings.names);
-			SettingRow(st.transform, "Audio", "AUDIO", SettingType.Audio, 770, percents);
-			SettingRow(st.transform, "Music", "MUSIC", SettingType.Music, 690, percents);
-			var windowed = SettingRow(st.transform, "Windowed", "WINDOWED", SettingType.Windowed, 610, null);
+			SettingRow(st.transform, "QualitySetting", "QUALITY", SettingType.Quality, 850, QualitySettings.names);
+			SettingRow(st.transform, "AudioSetting", "AUDIO", SettingType.Audio, 770, percents);
+			SettingRow(st.transform, "MusicSetting", "MUSIC", SettingType.Music, 690, percents);
+			var windowed = SettingRow(st.transform, "WindowedSetting", "WINDOWED", SettingType.Windowed, 610, null);
 			windowed.isToggleOn = true; // Start flips it: the row starts off, as the screen starts full screen.
-			var reset = SettingRow(st.transform, "FactoryReset", "FACTORY RESET", SettingType.FactoryReset, 530, null);
+			var reset = SettingRow(st.transform, "FactoryResetSetting", "FACTORY RESET", SettingType.FactoryReset, 530, null);
 			reset.fsmObject = SceneLoader.Make("ReplayIntro", st.transform);
 			Fsm(reset.fsmObject, "REPLAY INTRO");
 			var shortcutTypes = new[] { ShortcutType.System, ShortcutType.Settings, ShortcutType.Sell };
