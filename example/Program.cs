@@ -28,7 +28,6 @@ public static class Program
 		{
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
-			Console.WriteLine("> " + line);
 			try { Run(line); }
 			catch (Exception e) { Console.WriteLine("error: " + (e is TargetInvocationException t ? t.InnerException : e).Message); }
 		}
