@@ -27,7 +27,6 @@ namespace Scenes
 			var go = SceneLoader.Make("ResolutionButton", canvas.transform, typeof(RectTransform));
 			var image = go.AddComponent<Image>();
 			var button = go.AddComponent<Button>();
-			button.targetGraphic = image;
 			var resolutionButton = go.AddComponent<ResolutionButton>();
 			Serialization.Set(resolutionButton, "button", button);
 			Serialization.Set(resolutionButton, "buttonImage", image);
@@ -127,7 +126,6 @@ namespace Scenes
 			var scroll = list.AddComponent<ScrollRect>();
 			S("dropdownMenuScrollRect", scroll);
 			var content = SceneLoader.Make("Content", list.transform, typeof(RectTransform));
-			scroll.content = (RectTransform)content.transform;
 			S("dropdownMenuListContent", content.transform);
 			var scrollbar = UI<Image>("Scrollbar", list.transform);
 			S("dropdownMenuScrollbarBackgroundImage", scrollbar);
@@ -168,7 +166,6 @@ namespace Scenes
 		{
 			image = UI<Image>(name, parent);
 			var button = image.gameObject.AddComponent<Button>();
-			button.targetGraphic = image;
 			return button;
 		}
 	}

@@ -12,8 +12,6 @@ namespace UnityEngine
 		internal static Camera mainCamera;
 		/// <summary>The scene's camera tagged MainCamera.</summary>
 		public static Camera main => mainCamera != null && !mainCamera.destroyed ? mainCamera : (mainCamera = Engine.All<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera") && c.isActiveAndEnabled));
-		public bool orthographic = true;
-		public float orthographicSize = 5, fieldOfView = 60;
 		/// <summary>An orthographic plain camera: the ray runs straight along +z from the screen point.</summary>
 		public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, transform.position.z), Vector3.forward);
 	}
@@ -32,14 +30,12 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
-		public float distance;
 		public Transform transform => collider?.transform;
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
@@ -65,7 +61,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = -1)
 		{
 			var hits = new List<RaycastHit>();
@@ -73,49 +68,35 @@ namespace UnityEngine
 			{
 				if (!b.enabled || !b.gameObject.activeInHierarchy || (layerMask & (1 << b.gameObject.layer)) == 0) continue;
 				var t = b.Cross(ray, maxDistance);
-				if (t.HasValue) hits.Add(new RaycastHit { collider = b, distance = t.Value, point = ray.origin + ray.direction * t.Value });
+				if (t.HasValue) hits.Add(new RaycastHit { collider = b, point = ray.origin + ray.direction * t.Value });
 			}
 			return hits.ToArray();
-		}
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = -1)
-		{
-			var all = RaycastAll(ray, maxDistance, layerMask).OrderBy(h => h.distance).ToArray();
-			hit = all.FirstOrDefault();
-			return all.Length > 0;
 		}
 	}
 
 	/// <summary>Move adds the motion; the ground is y = 0.</summary>
 	public class CharacterController : Collider
 	{
-		public float height = 2, radius = 0.5f;
-		public Vector3 center;
 		public bool isGrounded { get; private set; } = true;
 		public Vector3 velocity { get; private set; }
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
 			var p = transform.position + motion;
 			isGrounded = p.y <= 0;
 			if (p.y < 0) p.y = 0;
 			velocity = (p - transform.position) / (Time.deltaTime > 0 ? Time.deltaTime : 1);
 			transform.position = p;
-			return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
 		}
-		public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
 	}
-	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1, range = 10;
+		public float intensity = 1;
 		public Color color = Color.white;
 	}
 
-	public class Texture : Object { }
-	public class Texture2D : Texture { }
 	public class Sprite : Object { public Sprite() { } public Sprite(string name) { this.name = name; } }
 	public class Font : Object { }
-	public class Shader : Object { }
 
 	public class Material : Object
 	{
@@ -123,10 +104,6 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Color c) { color = c; }
 		public Material(Material m) { color = m.color; name = m.name; }
-		public Material(Shader s) { }
-		public void SetColor(string prop, Color c) { if (prop == "_Color") color = c; else props[prop] = c; }
-		public Color GetColor(string prop) => prop == "_Color" ? color : props.TryGetValue(prop, out var c) ? c : Color.black;
-		readonly Dictionary<string, Color> props = new Dictionary<string, Color>();
 	}
 
 	public class Renderer : Component
@@ -140,10 +117,8 @@ namespace UnityEngine
 			get { if (own == null) own = sharedMaterial != null ? new Material(sharedMaterial) : new Material(); sharedMaterial = own; return own; }
 			set { own = value; sharedMaterial = value; }
 		}
-		public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
 
 	/// <summary>Remembers the state it was told to play and its parameters.</summary>
 	public class Animator : Behaviour
@@ -155,14 +130,10 @@ namespace UnityEngine
 		public void Play(string state, int layer) => Play(state);
 		public void Play(string state, int layer, float normalizedTime) => Play(state);
 		public void StopPlayback() { }
-		public void SetTrigger(string n) => parameters[n] = true;
-		public void ResetTrigger(string n) => parameters.Remove(n);
 		public void SetBool(string n, bool v) => parameters[n] = v;
 		public void SetFloat(string n, float v) => parameters[n] = v;
-		public void SetInteger(string n, int v) => parameters[n] = v;
 		public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
 		public float GetFloat(string n) => parameters.TryGetValue(n, out var v) && v is float f ? f : 0;
-		public int GetInteger(string n) => parameters.TryGetValue(n, out var v) && v is int i ? i : 0;
 	}
 
 	[Serializable]
@@ -180,7 +151,6 @@ namespace UnityEngine
 		public AnimationCurve() { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys.OrderBy(k => k.time).ToArray(); }
 		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => Linear(t0, v0, t1, v1);
 		public float Evaluate(float t)
 		{
 			if (keys.Length == 0) return 0;
@@ -194,7 +164,6 @@ namespace UnityEngine
 	/// <summary>A blank placeholder clip with a name.</summary>
 	public class AudioClip : Object
 	{
-		public float length = 1;
 		public AudioClip() { }
 		public AudioClip(string name) { this.name = name; }
 	}
@@ -204,14 +173,13 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, playOnAwake, mute;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		void Print(AudioClip c) => Engine.Print($"audio {(c != null ? c.name : "none")} pitch {pitch:0.00}" + (volume != 1 ? $" volume {volume:0.00}" : "") + (loop ? " loop" : ""));
 		public void Play() { isPlaying = clip != null; Print(clip); }
 		public void PlayOneShot(AudioClip c) => Print(c);
 		public void PlayOneShot(AudioClip c, float volumeScale) => Print(c);
 		public void Stop() { if (isPlaying) Engine.Print($"audio stop {clip?.name}"); isPlaying = false; }
-		public void Pause() => isPlaying = false;
 	}
 
 	/// <summary>The mouse shader is a blank placeholder: Dispatch turns each position into a screen
@@ -222,7 +190,6 @@ namespace UnityEngine
 		ComputeBuffer results;
 		public void SetFloat(string n, float v) => floats[n] = v;
 		public void SetBuffer(int kernel, string n, ComputeBuffer b) => results = b;
-		public int FindKernel(string n) => 0;
 		public void Dispatch(int kernel, int x, int y, int z)
 		{
 			if (results?.data == null) return;
@@ -245,8 +212,7 @@ namespace UnityEngine
 		public ComputeBuffer(int count, int stride) { this.count = count; this.stride = stride; }
 		public void SetData(Array d) { data = (Array)d.Clone(); }
 		public void GetData(Array d) { if (data != null) Array.Copy(data, d, Math.Min(d.Length, data.Length)); }
-		public void Release() { data = null; }
-		public void Dispose() => Release();
+		public void Dispose() { data = null; }
 	}
 
 	/// <summary>Editor drawing: draws nothing.</summary>
@@ -254,9 +220,7 @@ namespace UnityEngine
 	{
 		public static Color color;
 		public static void DrawSphere(Vector3 c, float r) { }
-		public static void DrawWireSphere(Vector3 c, float r) { }
 		public static void DrawCube(Vector3 c, Vector3 s) { }
 		public static void DrawWireCube(Vector3 c, Vector3 s) { }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
 	}
 }

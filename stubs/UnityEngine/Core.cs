@@ -14,17 +14,13 @@ namespace UnityEngine
 		internal static double timeD, realD;
 		public static float timeScale = 1;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time => (float)timeD;
-		public static float unscaledTime => (float)realD;
 		public static float realtimeSinceStartup => (float)realD;
-		public static float timeSinceLevelLoad => (float)timeD;
 		public static int frameCount { get; private set; }
-		internal static void Reset() { timeD = realD = 0; timeScale = 1; frameCount = 0; deltaTime = Engine.FrameDelta; unscaledDeltaTime = Engine.FrameDelta; }
+		internal static void Reset() { timeD = realD = 0; timeScale = 1; frameCount = 0; deltaTime = Engine.FrameDelta; }
 		internal static void Advance(float dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			timeD += deltaTime;
 			realD += dt;
@@ -36,11 +32,10 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
-		public static string inputString = "";
-		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); axes.Clear(); mousePosition = Vector3.zero; inputString = ""; }
+		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); axes.Clear(); mousePosition = Vector3.zero; }
 		internal static void Press(KeyCode k) { if (held.Add(k)) down.Add(k); }
 		internal static void Release(KeyCode k) { if (held.Remove(k)) up.Add(k); }
-		internal static void EndFrame() { down.Clear(); up.Clear(); inputString = ""; }
+		internal static void EndFrame() { down.Clear(); up.Clear(); }
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
@@ -48,9 +43,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int b) => held.Contains(KeyCode.Mouse0 + b);
 		public static bool GetMouseButtonUp(int b) => up.Contains(KeyCode.Mouse0 + b);
 		public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
-		public static float GetAxisRaw(string name) => Math.Sign(GetAxis(name));
-		public static bool anyKeyDown => down.Count > 0;
-		public static bool anyKey => held.Count > 0;
 	}
 
 	public enum KeyCode
@@ -74,12 +66,9 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Engine.Print(message?.ToString() ?? "Null");
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Engine.Print("warning: " + message);
 		public static void LogError(object message) { Engine.Errors.Add(message?.ToString()); Engine.Print("error: " + message); }
 		public static void LogException(Exception e) { Engine.Errors.Add(e.ToString()); Engine.Print("exception: " + e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawRay(Vector3 a, Vector3 b) { }
 	}
 
 	public static class Application
@@ -91,10 +80,6 @@ namespace UnityEngine
 			get => path ?? AppContext.BaseDirectory.TrimEnd('/', '\\');
 			set { path = value; PlayerPrefs.Reset(); }
 		}
-		public static string persistentDataPath => dataPath;
-		public static int targetFrameRate = -1;
-		public static void Quit() => Engine.Print("application quit");
-		public static void OpenURL(string url) => Engine.Print("open url " + url);
 	}
 
 	/// <summary>Keys kept in a JSON file beside the data.</summary>
@@ -112,15 +97,13 @@ namespace UnityEngine
 			}
 		}
 		static void Set(string key, JsonNode v) { Data[key] = v; Save(); }
-		public static void Save() { Directory.CreateDirectory(Application.dataPath); System.IO.File.WriteAllText(File, Data.ToJsonString()); }
+		static void Save() { Directory.CreateDirectory(Application.dataPath); System.IO.File.WriteAllText(File, Data.ToJsonString()); }
 		public static void SetInt(string key, int v) => Set(key, JsonValue.Create(v));
 		public static void SetFloat(string key, float v) => Set(key, JsonValue.Create(v));
 		public static void SetString(string key, string v) => Set(key, JsonValue.Create(v));
 		public static int GetInt(string key, int def = 0) => Data[key] is JsonValue v && v.TryGetValue<int>(out var i) ? i : def;
 		public static float GetFloat(string key, float def = 0) => Data[key] is JsonValue v && v.TryGetValue<float>(out var f) ? f : def;
 		public static string GetString(string key, string def = "") => Data[key] is JsonValue v && v.TryGetValue<string>(out var s) ? s : def;
-		public static bool HasKey(string key) => Data.ContainsKey(key);
-		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
 		public static void DeleteAll() { Data.Clear(); Save(); }
 	}
 
@@ -129,10 +112,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
@@ -173,16 +153,13 @@ namespace UnityEngine
 		public static int width { get; private set; }
 		public static int height { get; private set; }
 		public static FullScreenMode fullScreenMode { get; set; }
-		public static bool fullScreen { get => fullScreenMode != FullScreenMode.Windowed; set => fullScreenMode = value ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed; }
 		static int rate;
 		internal static void Reset() { width = 1920; height = 1080; rate = 60; fullScreenMode = FullScreenMode.FullScreenWindow; }
 		static Screen() => Reset();
 		static Resolution Res(int w, int h, int r) => new Resolution { width = w, height = h, refreshRateRatio = new RefreshRate { numerator = (uint)r, denominator = 1 } };
 		public static Resolution currentResolution => Res(width, height, rate);
 		public static Resolution[] resolutions => sizes.SelectMany(s => rates.Select(r => Res(s.w, s.h, r))).ToArray();
-		public static void SetResolution(int w, int h, bool full) => SetResolution(w, h, full ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed, rate);
 		public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) => SetResolution(w, h, full ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed, preferredRefreshRate);
-		public static void SetResolution(int w, int h, FullScreenMode mode) => SetResolution(w, h, mode, rate);
 		public static void SetResolution(int w, int h, FullScreenMode mode, RefreshRate r) => SetResolution(w, h, mode, (int)Math.Round(r.value));
 		public static void SetResolution(int w, int h, FullScreenMode mode, int r)
 		{
@@ -197,8 +174,7 @@ namespace UnityEngine
 		public static string[] names = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
 		internal static void Reset() => level = 3;
 		public static int GetQualityLevel() => level;
-		public static void SetQualityLevel(int l) => SetQualityLevel(l, true);
-		public static void SetQualityLevel(int l, bool applyExpensiveChanges) { level = Mathf.Clamp(l, 0, names.Length - 1); Engine.Print("quality " + names[level]); }
+		public static void SetQualityLevel(int l) { level = Mathf.Clamp(l, 0, names.Length - 1); Engine.Print("quality " + names[level]); }
 	}
 
 	public enum CursorLockMode { None, Locked, Confined }

@@ -168,7 +168,6 @@ namespace UnityEngine
 				case WaitForEndOfFrame _: return endOfFrame && Time.frameCount >= c.endFrame;
 				case WaitForSeconds w: return !endOfFrame && Time.timeD >= w.until - 1e-6;
 				case Coroutine other: return !endOfFrame && other.done;
-				case CustomYieldInstruction cy: return !endOfFrame && !cy.keepWaiting;
 				default: return !endOfFrame && c.resumedFrame < Time.frameCount;
 			}
 		}
@@ -246,31 +245,5 @@ namespace UnityEngine
 		internal float seconds; internal double until;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		internal float seconds; internal double until;
-		public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-		public override bool keepWaiting { get { if (until == 0) until = Time.realD + seconds; return Time.realD < until - 1e-6; } }
-	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public void Reset() { }
-	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> f;
-		public WaitUntil(Func<bool> f) { this.f = f; }
-		public override bool keepWaiting => !f();
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> f;
-		public WaitWhile(Func<bool> f) { this.f = f; }
-		public override bool keepWaiting => f();
-	}
 }

@@ -37,11 +37,7 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone.Instantiate(original, parent, true, (position, rotation));
 		public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
 		public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-		public static void DontDestroyOnLoad(Object obj) { }
-		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-		public static T[] FindObjectsOfType<T>() where T : Object => Engine.SceneComponents(false).OfType<T>().ToArray();
-		public static Object FindObjectOfType(Type t) => Engine.SceneComponents(false).FirstOrDefault(c => t.IsInstanceOfType(c));
+		public static T FindObjectOfType<T>() where T : Object => Engine.SceneComponents(false).OfType<T>().FirstOrDefault();
 	}
 
 	public sealed class GameObject : Object
@@ -110,7 +106,6 @@ namespace UnityEngine
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-		public bool TryGetComponent<T>(out T c) { c = GetComponent<T>(); return c != null; }
 		public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
@@ -133,7 +128,6 @@ namespace UnityEngine
 			}
 			return default;
 		}
-		public static GameObject Find(string name) => Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && (g.name == name || g.Path.EndsWith("/" + name.TrimStart('/'))));
 		internal string Path => transform.parent == null ? name : transform.parent.gameObject.Path + "/" + name;
 	}
 
@@ -148,7 +142,6 @@ namespace UnityEngine
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type t) => go.GetComponent(t);
 		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public bool TryGetComponent<T>(out T c) => go.TryGetComponent(out c);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
@@ -178,28 +171,10 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public Coroutine StartCoroutine(string methodName)
-		{
-			var m = Engine.FindMethod(GetType(), methodName);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
 		public void StopCoroutine(Coroutine c) => Engine.StopCoroutine(this, c, null);
 		public void StopCoroutine(IEnumerator e) => Engine.StopCoroutine(this, null, e);
 		public void StopAllCoroutines() => Engine.StopCoroutines(this);
-		public void Invoke(string method, float time) => StartCoroutine(InvokeLater(method, time, -1));
-		public void InvokeRepeating(string method, float time, float rate) => StartCoroutine(InvokeLater(method, time, rate));
-		IEnumerator InvokeLater(string method, float time, float rate)
-		{
-			yield return new WaitForSeconds(time);
-			do
-			{
-				Engine.Call(this, method);
-				if (rate >= 0) yield return new WaitForSeconds(rate);
-			} while (rate >= 0);
-		}
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -221,14 +196,9 @@ namespace UnityEngine
 		}
 
 		public Transform parent { get => parentT; set => SetParent(value, true); }
-		public Transform root => parentT == null ? this : parentT.root;
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-		public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-		public void SetSiblingIndex(int i) { if (parentT == null) return; parentT.children.Remove(this); parentT.children.Insert(Math.Min(i, parentT.children.Count), this); }
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 		public Transform Find(string n)
 		{
 			var parts = n.Split('/');
@@ -236,7 +206,6 @@ namespace UnityEngine
 			foreach (var p in parts) { t = t.children.FirstOrDefault(c => c.name == p); if (t == null) return null; }
 			return t;
 		}
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -283,22 +252,8 @@ namespace UnityEngine
 			return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z / localScale.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-		public void Translate(Vector3 d) => localPosition += localRot * d;
-		public void Rotate(Vector3 euler, Space space = Space.Self)
-		{
-			var q = Quaternion.Euler(euler);
-			if (space == Space.Self) localRotation = localRot * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-		public void Rotate(Vector3 axis, float angle, Space space = Space.Self)
-		{
-			var q = Quaternion.AngleAxis(angle, axis);
-			if (space == Space.Self) localRotation = localRot * q;
-			else rotation = q * rotation;
-		}
+		public void Rotate(Vector3 euler) => localRotation = localRot * Quaternion.Euler(euler);
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			var q = Quaternion.AngleAxis(angle, axis);
@@ -307,18 +262,12 @@ namespace UnityEngine
 		}
 		public void LookAt(Vector3 target) => rotation = Quaternion.LookRotation(target - position);
 		public void LookAt(Vector3 target, Vector3 worldUp) => rotation = Quaternion.LookRotation(target - position, worldUp);
-		public void LookAt(Transform target) => LookAt(target.position);
 	}
-
-	public enum Space { World, Self }
 
 	public class RectTransform : Transform
 	{
 		public enum Axis { Horizontal, Vertical }
-		public Vector2 anchoredPosition;
 		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchorMin, anchorMax, pivot = new Vector2(0.5f, 0.5f);
-		public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
 		public void SetSizeWithCurrentAnchors(Axis axis, float size)
 		{
 			if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size;

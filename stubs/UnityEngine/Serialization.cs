@@ -137,7 +137,7 @@ namespace UnityEngine
 			w.WriteEndObject();
 		}
 
-		internal static object Read(JsonElement e, Type t, object into = null)
+		internal static object Read(JsonElement e, Type t)
 		{
 			if (t == typeof(string)) return e.ValueKind == JsonValueKind.String ? e.GetString() : "";
 			if (t == typeof(bool)) return e.ValueKind == JsonValueKind.True;
@@ -155,22 +155,21 @@ namespace UnityEngine
 				foreach (var x in items) list.Add(x);
 				return list;
 			}
-			if (e.ValueKind != JsonValueKind.Object) return into;
-			var o = into ?? Activator.CreateInstance(t);
+			if (e.ValueKind != JsonValueKind.Object) return null;
+			var o = Activator.CreateInstance(t);
 			foreach (var f in Fields(t))
-				if (e.TryGetProperty(f.Name, out var p)) f.SetValue(o, Read(p, f.FieldType, f.FieldType.IsValueType ? null : f.GetValue(o) is var cur && cur != null && !(cur is IList) && !(cur is string) ? cur : null));
+				if (e.TryGetProperty(f.Name, out var p)) f.SetValue(o, Read(p, f.FieldType));
 			return o;
 		}
 	}
 
 	public static class JsonUtility
 	{
-		public static string ToJson(object obj) => ToJson(obj, false);
-		public static string ToJson(object obj, bool prettyPrint)
+		public static string ToJson(object obj)
 		{
 			if (obj == null) return "";
 			var ms = new System.IO.MemoryStream();
-			using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
+			using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
 				Serialization.Write(w, obj, obj.GetType());
 			return Encoding.UTF8.GetString(ms.ToArray());
 		}
@@ -179,11 +178,6 @@ namespace UnityEngine
 		{
 			using var doc = JsonDocument.Parse(json);
 			return Serialization.Read(doc.RootElement, t);
-		}
-		public static void FromJsonOverwrite(string json, object o)
-		{
-			using var doc = JsonDocument.Parse(json);
-			Serialization.Read(doc.RootElement, o.GetType(), o);
 		}
 	}
 
@@ -224,7 +218,7 @@ namespace UnityEngine
 			n.transform.localPosition = src.transform.localPosition;
 			n.transform.localRotation = src.transform.localRotation;
 			n.transform.localScale = src.transform.localScale;
-			if (src.transform is RectTransform rs) { var rn = (RectTransform)n.transform; rn.anchoredPosition = rs.anchoredPosition; rn.sizeDelta = rs.sizeDelta; rn.anchorMin = rs.anchorMin; rn.anchorMax = rs.anchorMax; rn.pivot = rs.pivot; }
+			if (src.transform is RectTransform rs) ((RectTransform)n.transform).sizeDelta = rs.sizeDelta;
 			foreach (var c in src.components.Where(c => !c.destroyed && !(c is Transform)))
 			{
 				var nc = (Component)Activator.CreateInstance(c.GetType(), true);

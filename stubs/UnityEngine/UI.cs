@@ -17,21 +17,10 @@ namespace UnityEngine.Events
 	{
 		[SerializeField] List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction a) => calls.Add(a);
-		public void RemoveListener(UnityAction a) => calls.Remove(a);
 		public void RemoveAllListeners() => calls.Clear();
-		public int GetPersistentEventCount() => calls.Count;
 		public void Invoke() { foreach (var c in calls.ToList()) c(); }
 	}
 
-	[Serializable]
-	public class UnityEvent<T0>
-	{
-		[SerializeField] List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-		public void AddListener(UnityAction<T0> a) => calls.Add(a);
-		public void RemoveListener(UnityAction<T0> a) => calls.Remove(a);
-		public void RemoveAllListeners() => calls.Clear();
-		public void Invoke(T0 v) { foreach (var c in calls.ToList()) c(v); }
-	}
 }
 
 namespace UnityEngine.EventSystems
@@ -49,9 +38,6 @@ namespace UnityEngine.EventSystems
 	public class BaseInput : UIBehaviour
 	{
 		public virtual Vector2 mousePosition => Input.mousePosition;
-		public virtual bool GetMouseButtonDown(int b) => Input.GetMouseButtonDown(b);
-		public virtual bool GetMouseButton(int b) => Input.GetMouseButton(b);
-		public virtual bool GetMouseButtonUp(int b) => Input.GetMouseButtonUp(b);
 	}
 
 	public class BaseInputModule : UIBehaviour
@@ -77,11 +63,6 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	public class PointerEventData { public Vector2 position; public GameObject pointerEnter; }
-	public interface IEventSystemHandler { }
-	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData e); }
-	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData e); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
 }
 
 namespace UnityEngine.UI
@@ -92,10 +73,7 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 		public RectTransform rectTransform => transform as RectTransform;
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color.a = alpha;
-		public void CrossFadeColor(Color c, float duration, bool ignoreTimeScale, bool useAlpha) => color = c;
 	}
 	public class MaskableGraphic : Graphic { }
 
@@ -104,21 +82,13 @@ namespace UnityEngine.UI
 		public string text = "";
 		public Font font;
 		public int fontSize = 14;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
 		string IShownText.Shown => text;
 	}
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1;
-		public Type type;
-		public enum Type { Simple, Sliced, Tiled, Filled }
 	}
-	public class RawImage : MaskableGraphic { public Texture texture; }
 
 	[Serializable]
 	public struct SpriteState
@@ -129,9 +99,7 @@ namespace UnityEngine.UI
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 		public SpriteState spriteState;
-		public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
 		public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
 	}
 
@@ -141,31 +109,18 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 
-	public class Toggle : Selectable
-	{
-		public bool isOn;
-		public Events.UnityEvent<bool> onValueChanged = new Events.UnityEvent<bool>();
-	}
-
 	/// <summary>Typed characters go through onValidateInput ('\0' drops one); Return while focused sends '\n'.</summary>
 	public class InputField : Selectable, IShownText
 	{
 		public delegate char OnValidateInput(string text, int charIndex, char addedChar);
 		public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
-		[Serializable] public class SubmitEvent : Events.UnityEvent<string> { }
 		public string text = "";
 		public LineType lineType;
-		public int characterLimit;
-		public Text textComponent;
 		public OnValidateInput onValidateInput;
-		public SubmitEvent onEndEdit = new SubmitEvent();
-		public SubmitEvent onValueChanged = new SubmitEvent();
 		[NonSerialized] bool focused;
 		public bool isFocused => focused && isActiveAndEnabled;
 		public void ActivateInputField() => focused = true;
-		public void DeactivateInputField() => focused = false;
 		string IShownText.Shown => text;
-		void LateUpdate() { if (textComponent != null) textComponent.text = text; }
 
 		/// <summary>The focused field takes the typed text; Return is a '\n'.</summary>
 		public static void Type(string typed)
@@ -176,22 +131,17 @@ namespace UnityEngine.UI
 		}
 		void Append(char ch)
 		{
-			if (characterLimit > 0 && text.Length >= characterLimit) return;
 			if (onValidateInput != null) ch = onValidateInput(text, text.Length, ch);
 			if (ch == '\0') return;
-			if (ch == '\n' && lineType != LineType.MultiLineNewline) { onEndEdit.Invoke(text); return; }
+			if (ch == '\n' && lineType != LineType.MultiLineNewline) return;
 			text += ch;
-			onValueChanged.Invoke(text);
 		}
 		void Update() { if (isFocused && Input.GetKeyDown(KeyCode.Return)) Append('\n'); }
 	}
 
 	public class ScrollRect : UIBehaviour
 	{
-		public RectTransform content;
 		public Vector2 normalizedPosition;
-		public float verticalNormalizedPosition { get => normalizedPosition.y; set => normalizedPosition.y = value; }
-		public float horizontalNormalizedPosition { get => normalizedPosition.x; set => normalizedPosition.x = value; }
 	}
 }
 
