@@ -87,8 +87,10 @@ namespace UnityEngine
 		internal static void Deactivate(GameObject g)
 		{
 			foreach (var c in g.components.ToList())
+			{
 				if (c is Behaviour b && b.onEnabled) { b.onEnabled = false; Call(b, "OnDisable"); }
-			routines.RemoveAll(r => r.owner != null && r.owner.go == g && (r.done = true));
+				if (c is MonoBehaviour m) StopCoroutines(m);
+			}
 			foreach (var ch in g.transform.children.ToList()) if (ch.go.activeSelf) Deactivate(ch.go);
 		}
 

@@ -213,7 +213,7 @@ namespace UnityEngine
 			if (p == parentT) return;
 			bool was = go.Live;
 			Vector3 wp = position; Quaternion wr = rotation;
-			if (was && (p == null ? !go.activeSelf || go.prefab : !p.go.Live)) Engine.Deactivate(go);
+			if (was && p != null && !p.go.Live) Engine.Deactivate(go);
 			parentT?.children.Remove(this);
 			parentT = p;
 			p?.children.Add(this);
