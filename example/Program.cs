@@ -70,22 +70,24 @@ public static class Program
 		throw new ArgumentException("no field " + field);
 	}
 
-	/// <summary>Calls a public method as a PlayMaker action or an Inspector-wired event does.</summary>
+	/// <summary>Calls a public method as a PlayMaker action or an Inspector-wired event does: the first
+	/// one of that name whose parameters the arguments convert to.</summary>
 	static void Call(string obj, string method, string[] args)
 	{
 		var go = Find(obj);
+		Exception error = null;
 		foreach (var target in new object[] { go }.Concat(go.GetComponents<Component>()))
-		{
-			var m = target.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length);
-			if (m == null) continue;
-			var ps = m.GetParameters();
-			var values = ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-			var result = m.Invoke(target, values);
-			if (result is IEnumerator e && target is MonoBehaviour mb) mb.StartCoroutine(e);
-			else if (m.ReturnType != typeof(void)) Console.WriteLine(Format(result));
-			return;
-		}
-		throw new ArgumentException("no method " + method);
+			foreach (var m in target.GetType().GetMethods().Where(x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length))
+			{
+				object[] values;
+				try { values = m.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray(); }
+				catch (Exception e) { error ??= e; continue; }
+				var result = m.Invoke(target, values);
+				if (result is IEnumerator en && target is MonoBehaviour mb) mb.StartCoroutine(en);
+				else if (m.ReturnType != typeof(void)) Console.WriteLine(Format(result));
+				return;
+			}
+		throw error ?? new ArgumentException("no method " + method);
 	}
 
 	static object Convert(string s, Type t)

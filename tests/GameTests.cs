@@ -37,6 +37,7 @@ public class GameTests : SceneTest
 		Assert.Equal(7, Gm.drones);
 		Assert.Equal(1, Gm.curSelectedRegion);
 		Assert.Equal("EUROPEAN SKIES", Gm.currentRegion.name);
+		Assert.Equal("EUROPEAN SKIES", Gm.txtProgressBarRegion.text);
 		Assert.True(MenuManager.main.statButton.activeSelf);
 
 		Save.FactoryReset();

@@ -120,6 +120,8 @@ public class SkillsTests : SceneTest
 		Rf.LevelUp(); Rf.LevelUp(); Rf.LevelUp();
 		Assert.Equal(3, Save.gameSaveData.rfLevel);
 		Assert.Equal(Rf.levelValues[3], Rf.GetRFSkipAmount());
+		Start();
+		Assert.Equal(Rf.levelValues[3], Rf.GetRFSkipAmount());
 	}
 
 	[Fact]

@@ -108,9 +108,11 @@ public class TerminalTests : SceneTest
 	}
 
 	[Fact]
-	public void G8_SettingsChangeAudioToggleWindowedAndSendReplayIntro()
+	public void G8_SettingsChangeAudioToggleWindowedAndFactoryReset()
 	{
 		Start();
+		SaveLoadManager.main.gameSaveData.regionsSaveData[0].completed = true;
+		GameManager.main.money = 50;
 		Open("Settings");
 		Engine.Wait(0.5f); // the windowed row's start-up switch
 		Keys(KeyCode.DownArrow, KeyCode.RightArrow, KeyCode.RightArrow);
@@ -118,14 +120,19 @@ public class TerminalTests : SceneTest
 		Assert.Equal(0.2f, SoundManager.main.audioVolume, 3);
 		Assert.Equal(1, Saved().audio);
 		Assert.True(Printed("audio sfx_vol"));
-		var windowed = Get<SettingsUIButton>("WindowedSetting");
+		Assert.Equal(0, GameManager.main.curSelectedRegion);
 		Keys(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
-		Assert.True(windowed.isToggleOn);
+		Assert.True(Get<SettingsUIButton>("WindowedSetting").isToggleOn);
+		Assert.True(Printed("screen 1920x1080 Windowed"));
+		Assert.True(Saved().windowed);
+
+		Start();
+		Open("Settings");
+		Assert.True(Get<SettingsUIButton>("WindowedSetting").isToggleOn);
 		Engine.Wait(0.5f);
-		Keys(KeyCode.Return);
-		Assert.False(windowed.isToggleOn);
-		Keys(KeyCode.DownArrow, KeyCode.Return);
-		Assert.True(Printed("fsm ReplayIntro/REPLAY INTRO: Start"));
+		Keys(KeyCode.UpArrow, KeyCode.Return);
+		var save = JsonUtility.FromJson<SaveData>(File.ReadAllText(Path.Combine(Data, "Save", "save.json")));
+		Assert.Equal((0f, 5, false), (save.gameSaveData.money, save.settingsData.audio, save.settingsData.windowed));
 	}
 
 	[Fact]

@@ -77,9 +77,9 @@ namespace LanvoLix
                     SwitchOption(0, curOption, true);
                     break;
                 case SettingType.Windowed:
-                    // SwitchToggle flips isToggleOn, so the row starts in the opposite state to
-                    // the Inspector value. A value of false there makes it start on. _loadUp only
-                    // silences the click sound.
+                    // SwitchToggle flips isToggleOn, so it is set to the opposite of the saved flag
+                    // first. _loadUp silences the click sound and skips the apply and save.
+                    isToggleOn = !SaveLoadManager.main.saveData.settingsData.windowed;
                     SwitchToggle(true);
                     break;
                 case SettingType.FactoryReset:
@@ -228,7 +228,8 @@ namespace LanvoLix
                     SaveLoadManager.main.saveData.settingsData.music = curOption;
                     break;
                 case SettingType.Windowed:
-                    
+                    Screen.SetResolution(Screen.width, Screen.height, !isToggleOn);
+                    SaveLoadManager.main.saveData.settingsData.windowed = isToggleOn;
                     break;
                 case SettingType.FactoryReset:
                     break;
@@ -281,6 +282,8 @@ namespace LanvoLix
                 if (!_loadUp)
                 {
                     SoundManager.main.PlayOneShot("Settings_Change2", 0.99f, 1.02f);
+                    OnOptionSwitch();
+                    SaveLoadManager.main.Save();
                 }
 
 

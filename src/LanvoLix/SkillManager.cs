@@ -45,6 +45,14 @@ namespace LanvoLix
             main = this;
         }
 
+        /// <summary>
+        /// The saved Rythmic Feel level, loaded into rfLevel, is the one RythmicFeelManager plays.
+        /// </summary>
+        private void Start()
+        {
+            if (RythmicFeelManager.main != null) RythmicFeelManager.main.level = rfLevel;
+        }
+
         #region SKIPS
 
         /// <summary>

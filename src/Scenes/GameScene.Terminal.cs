@@ -31,7 +31,7 @@ namespace Scenes
 			es.AddComponent<CustomInputSystem>();
 
 			// ---- Database: its own object is the panel; it starts shown so that its Start runs,
-			// and DATABASE_MENU's first state hides it (end of the first frame).
+			// and DATABASE_MENU's first state hides it (the first frame, once every Start has run).
 			var dbGo = SceneLoader.Make("UIDatabase", terminal.transform);
 			var db = dbGo.AddComponent<UIDatabase>();
 			var dbFsm = Fsm(dbGo, "DATABASE_MENU");
@@ -133,11 +133,15 @@ namespace Scenes
 			SettingRow(st.transform, "QualitySetting", "QUALITY", SettingType.Quality, 850, QualitySettings.names);
 			SettingRow(st.transform, "AudioSetting", "AUDIO", SettingType.Audio, 770, percents);
 			SettingRow(st.transform, "MusicSetting", "MUSIC", SettingType.Music, 690, percents);
-			var windowed = SettingRow(st.transform, "WindowedSetting", "WINDOWED", SettingType.Windowed, 610, null);
-			windowed.isToggleOn = true; // Start flips it: the row starts off, as the screen starts full screen.
+			SettingRow(st.transform, "WindowedSetting", "WINDOWED", SettingType.Windowed, 610, null);
 			var reset = SettingRow(st.transform, "FactoryResetSetting", "FACTORY RESET", SettingType.FactoryReset, 530, null);
 			reset.fsmObject = SceneLoader.Make("ReplayIntro", st.transform);
-			Fsm(reset.fsmObject, "REPLAY INTRO");
+			// REPLAY INTRO: the save goes and the scene loads anew after the frame, making a fresh save.
+			Fsm(reset.fsmObject, "REPLAY INTRO").On("Start", () =>
+			{
+				SaveLoadManager.main.FactoryReset();
+				Engine.AfterFrame = () => SceneLoader.Load("game");
+			});
 			var shortcutTypes = new[] { ShortcutType.System, ShortcutType.Settings, ShortcutType.Sell };
 			for (int i = 0; i < shortcutTypes.Length; i++)
 			{
@@ -204,15 +208,23 @@ namespace Scenes
 			menu.On("SYSTEM", () => Open(st));
 			foreach (var p in pages) if (p != dbGo) p.SetActive(false);
 
-			// What the FSMs keep doing: the database hides once its Start has run, and the main menu's
-			// reader rests while a page that reads its own 3D buttons is showing.
+			// What the FSMs do each frame, from the first one on, once every Start has run: first the
+			// database hides and the menu shows the selected region; then the main menu holds only
+			// while no page shows and no run goes, and its reader rests while a page shows.
 			var mainReader = Engine.Find("Button3dReader").GetComponent<Button3dReader>();
 			bool started = false;
-			Engine.OnFrame += () =>
+			menu.On("Update", () =>
 			{
-				if (!started) { started = true; dbGo.SetActive(false); }
-				mainReader.enabled = !(dbGo.activeInHierarchy || st.activeInHierarchy || dw.activeInHierarchy);
-			};
+				if (!started)
+				{
+					started = true;
+					dbGo.SetActive(false);
+					gameManager.AnimateCompletionBar(gameManager.curSelectedRegion);
+				}
+				bool page = pages.Any(p => p.activeInHierarchy);
+				mainReader.enabled = !page;
+				gameManager.isMainMenu = !page && !gameManager.timerStarted;
+			});
 		}
 
 		/// <summary>A text with an Animator, as the rows' titles, arrows and values are.</summary>

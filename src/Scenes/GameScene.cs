@@ -9,7 +9,7 @@ using Colorful;
 namespace Scenes
 {
 	/// <summary>
-	/// The LanvoLix game scene: main menu, region browsing, a run, tools and skills; the terminal
+	/// The game scene: main menu, region browsing, a run, tools and skills; the terminal
 	/// (database, stats window, settings, resolution wheel, shortcuts, dark web) is in
 	/// GameScene.Terminal.cs. Awake order: DataManager, CsvImporter, SkillManager, SoundManager,
 	/// MenuManager and GameManager before SaveLoadManager, the rest after.

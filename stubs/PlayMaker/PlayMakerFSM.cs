@@ -1,5 +1,6 @@
 // Stand-in for PlayMaker's PlayMakerFSM component. The FSM graphs are scene content and are not
-// rebuilt: a scene builder names the FSM and registers, with On, what each event should do.
+// rebuilt: a scene builder names the FSM and registers, with On, what each event should do
+// ("Update": what runs each frame).
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +17,9 @@ public class PlayMakerFSM : UnityEngine.MonoBehaviour
         if (!handlers.TryGetValue(eventName, out var list)) handlers[eventName] = list = new List<Action>();
         list.Add(handler);
     }
+
+    // The states' every-frame actions, which a builder registers under "Update".
+    void Update() => SendEvent("Update");
 
     public void SendEvent(string eventName)
     {

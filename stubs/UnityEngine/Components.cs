@@ -175,10 +175,10 @@ namespace UnityEngine
 		public float volume = 1, pitch = 1;
 		public bool loop;
 		public bool isPlaying { get; private set; }
-		void Print(AudioClip c) => Engine.Print($"audio {(c != null ? c.name : "none")} pitch {pitch:0.00}" + (volume != 1 ? $" volume {volume:0.00}" : "") + (loop ? " loop" : ""));
+		void Print(AudioClip c, float scale = 1) => Engine.Print($"audio {(c != null ? c.name : "none")} pitch {pitch:0.00}" + (volume * scale != 1 ? $" volume {volume * scale:0.00}" : "") + (loop ? " loop" : ""));
 		public void Play() { isPlaying = clip != null; Print(clip); }
 		public void PlayOneShot(AudioClip c) => Print(c);
-		public void PlayOneShot(AudioClip c, float volumeScale) => Print(c);
+		public void PlayOneShot(AudioClip c, float volumeScale) => Print(c, volumeScale);
 		public void Stop() { if (isPlaying) Engine.Print($"audio stop {clip?.name}"); isPlaying = false; }
 	}
 

@@ -159,6 +159,7 @@ namespace UnityEngine
 		static Resolution Res(int w, int h, int r) => new Resolution { width = w, height = h, refreshRateRatio = new RefreshRate { numerator = (uint)r, denominator = 1 } };
 		public static Resolution currentResolution => Res(width, height, rate);
 		public static Resolution[] resolutions => sizes.SelectMany(s => rates.Select(r => Res(s.w, s.h, r))).ToArray();
+		public static void SetResolution(int w, int h, bool full) => SetResolution(w, h, full, 0);
 		public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) => SetResolution(w, h, full ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed, preferredRefreshRate);
 		public static void SetResolution(int w, int h, FullScreenMode mode, RefreshRate r) => SetResolution(w, h, mode, (int)Math.Round(r.value));
 		public static void SetResolution(int w, int h, FullScreenMode mode, int r)

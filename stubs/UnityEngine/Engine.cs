@@ -13,6 +13,8 @@ namespace UnityEngine
 	{
 		public static float FrameDelta = 1f / 60f;
 		public static event Action OnFrame;
+		/// <summary>Runs once after the current frame, as Unity loads a scene.</summary>
+		public static Action AfterFrame;
 		public static TextWriter Out = Console.Out;
 		public static readonly List<string> Lines = new List<string>();
 		public static readonly List<string> Errors = new List<string>();
@@ -36,7 +38,7 @@ namespace UnityEngine
 			foreach (var c in comps) c.destroyed = true;
 			objects.Clear(); comps.Clear(); routines.Clear(); doomed.Clear();
 			Lines.Clear(); Errors.Clear();
-			OnFrame = null;
+			OnFrame = null; AfterFrame = null;
 			Time.Reset(); Input.Reset(); Screen.Reset(); QualitySettings.Reset(); PlayerPrefs.Reset();
 			Camera.mainCamera = null;
 			foreach (var t in typeof(Engine).Assembly.GetTypes())
@@ -194,6 +196,9 @@ namespace UnityEngine
 			foreach (var d in doomed.Where(d => d.at <= Time.timeD + 1e-6).ToList()) { doomed.Remove(d); DestroyNow(d.obj); }
 			Input.EndFrame();
 			inFrame = false;
+			var after = AfterFrame;
+			AfterFrame = null;
+			after?.Invoke();
 		}
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 		public static void Wait(float seconds) => Frames((int)Math.Ceiling(seconds / FrameDelta - 1e-4));
