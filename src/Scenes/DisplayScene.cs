@@ -89,6 +89,14 @@ namespace Scenes
 			var go = Engine.Prefab("ResolutionModal", typeof(RectTransform));
 			var modal = go.AddComponent<ResolutionModalSystem>();
 			void S(string field, object value) => Serialization.Set(modal, field, value);
+			// A button with its image and text, in the fields field, field + "Image" and field + "Text".
+			void ButtonFields(string field, string name, Transform parent, string label)
+			{
+				var button = UIButton(name, parent, out var image);
+				S(field, button);
+				S(field + "Image", image);
+				S(field + "Text", label == null ? UI<Text>("Text", button.transform) : Label("Text", button.transform, label));
+			}
 			S("mainOverlay", UI<Image>("Overlay", go.transform));
 
 			var primary = SceneLoader.Make("PrimaryModal", go.transform, typeof(RectTransform));
@@ -100,19 +108,10 @@ namespace Scenes
 			S("primaryModalCloseButton", close);
 			S("primaryModalCloseButtonImage", closeImage);
 			S("resolutionSettingLabel", Label("ResolutionLabel", primary.transform, "Resolution"));
-			var resolution = UIButton("ResolutionDropdown", primary.transform, out var resolutionImage);
-			S("resolutionButton", resolution);
-			S("resolutionButtonImage", resolutionImage);
-			S("resolutionButtonText", UI<Text>("Text", resolution.transform));
+			ButtonFields("resolutionButton", "ResolutionDropdown", primary.transform, null);
 			S("windowModeSettingLabel", Label("WindowModeLabel", primary.transform, "Window Mode"));
-			var windowMode = UIButton("WindowModeDropdown", primary.transform, out var windowModeImage);
-			S("windowModeButton", windowMode);
-			S("windowModeButtonImage", windowModeImage);
-			S("windowModeButtonText", UI<Text>("Text", windowMode.transform));
-			var apply = UIButton("ApplyButton", primary.transform, out var applyImage);
-			S("applyButton", apply);
-			S("applyButtonImage", applyImage);
-			S("applyButtonText", Label("Text", apply.transform, "Apply"));
+			ButtonFields("windowModeButton", "WindowModeDropdown", primary.transform, null);
+			ButtonFields("applyButton", "ApplyButton", primary.transform, "Apply");
 
 			var dropdown = SceneLoader.Make("DropdownMenu", go.transform, typeof(RectTransform));
 			dropdown.SetActive(false);
@@ -138,14 +137,8 @@ namespace Scenes
 			S("keepChangesModalBackgroundImage", UI<Image>("Background", keep.transform));
 			S("keepChangesModalTitle", UI<Text>("Title", keep.transform));
 			S("keepChangesModalMessage", UI<Text>("Message", keep.transform));
-			var revert = UIButton("RevertButton", keep.transform, out var revertImage);
-			S("revertButton", revert);
-			S("revertButtonImage", revertImage);
-			S("revertButtonText", Label("Text", revert.transform, "Revert"));
-			var keepButton = UIButton("KeepButton", keep.transform, out var keepImage);
-			S("keepChangesButton", keepButton);
-			S("keepChangesButtonImage", keepImage);
-			S("keepChangesButtonText", Label("Text", keepButton.transform, "Keep"));
+			ButtonFields("revertButton", "RevertButton", keep.transform, "Revert");
+			ButtonFields("keepChangesButton", "KeepButton", keep.transform, "Keep");
 			S("secondsToWaitBeforeReverting", 30);
 
 			Serialization.Set(go.AddComponent<ResolutionModalThemeManager>(), "currentTheme", theme);
