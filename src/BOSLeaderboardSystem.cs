@@ -21,6 +21,7 @@ public class BOSLeaderboardSystem : MonoBehaviour
     public List<string> listOfLeaderboard_TotalData;
 
     public List<string> listOfLeaderboard_TestData;
+    public List<string> listOfLeaderboard_FeetTraveledData;
 
     public List<string> listOfLeaderboard_KilobyteData;
 
@@ -39,6 +40,7 @@ public class BOSLeaderboardSystem : MonoBehaviour
         EasySteamLeaderboards.Instance.UploadScoreToLeaderboard(sLeaderboardName, nScore, result =>
         {
             var success = result.resultCode;
+            if (success != ESL_ResultCode.Success) Debug.Log("Failed Uploading: " + success);
         });
     }
     //this is going to be used to retrieve a leaderboard from Steamworks using a leaderboard name. 
@@ -67,7 +69,7 @@ public class BOSLeaderboardSystem : MonoBehaviour
 
                     for (int i = 0; i < result.GlobalEntries.Count; i++)
                     {
-                        // Stored as "name,score"; UpdateLeaderboardOnScreen splits on the comma,
+                        // Stored as "name,score"; UpdateLeaderboardOnScreen splits on the last comma,
                         // so "Player,42" shows as "Player" and "42".
                         string TempScoreData = result.GlobalEntries[i].PlayerName + "," + result.GlobalEntries[i].Score;
 
@@ -104,14 +106,14 @@ public class BOSLeaderboardSystem : MonoBehaviour
                 }
                 else if (sLeaderboardName == "Feet Traveled")
                 {
-                    listOfLeaderboard_TestData.Clear();
+                    listOfLeaderboard_FeetTraveledData.Clear();
 
 
                     for (int i = 0; i < result.GlobalEntries.Count; i++)
                     {
                         string TempScoreData = result.GlobalEntries[i].PlayerName + "," + result.GlobalEntries[i].Score;
 
-                        listOfLeaderboard_TestData.Add(TempScoreData);
+                        listOfLeaderboard_FeetTraveledData.Add(TempScoreData);
 
                         Debug.Log(
                             $"Entry {i + 1}: {result.GlobalEntries[i].PlayerName} - {result.GlobalEntries[i].Score}\n");
@@ -135,20 +137,19 @@ public class BOSLeaderboardSystem : MonoBehaviour
                 Debug.Log("Failed Fetching: " + result.resultCode);
                 bFailed = true;
             }
+
+            if (bFailed == false)
+            {
+                StartCoroutine(UpdateScoreBoard(sLeaderboardName));
+            }
         }, 1, 100);
-
-
-        if (bFailed == false)
-        {
-            StartCoroutine(UpdateScoreBoard(sLeaderboardName));
-        }
     }
 
     //Used to update the scoreboard. 
     IEnumerator UpdateScoreBoard(string sLeaderboardName)
     {
-        // The list is read one second later, by which point the fetch callback is expected to have
-        // refilled it.
+        // Started by the fetch callback once it has refilled the list; the list is drawn one second
+        // later.
         yield return new WaitForSeconds(1);
 
         if (sLeaderboardName == "ReactionTime")
@@ -165,7 +166,7 @@ public class BOSLeaderboardSystem : MonoBehaviour
         {
             string[] temp = listOfLeaderboard_TestData.ToArray();
 
-            Debug.Log("DATA: " + listOfLeaderboard_TestData[0]);
+            Debug.Log("DATA: " + (listOfLeaderboard_TestData.Count > 0 ? listOfLeaderboard_TestData[0] : ""));
             UpdateLeaderboardOnScreen(temp);
         }
         else if (sLeaderboardName == "KILOBYTES")
@@ -176,7 +177,7 @@ public class BOSLeaderboardSystem : MonoBehaviour
         }
         else if (sLeaderboardName == "Feet Traveled")
         {
-            string[] temp = listOfLeaderboard_TestData.ToArray();
+            string[] temp = listOfLeaderboard_FeetTraveledData.ToArray();
 
             UpdateLeaderboardOnScreen(temp);
         }
@@ -189,12 +190,13 @@ public class BOSLeaderboardSystem : MonoBehaviour
    /// </summary>
    public void UpdateLeaderboardOnScreen(string[] sLeaderboardData)
     {
-        Debug.Log("CALLED THIS: " + sLeaderboardData[0]);
+        Debug.Log("CALLED THIS: " + (sLeaderboardData.Length > 0 ? sLeaderboardData[0] : ""));
         for (int i = 0; i < sLeaderboardData.Length; i++)
         {
             if (i < 20)
             {
-                string[] TempFinalData = sLeaderboardData[i].Split(',');
+                int nComma = sLeaderboardData[i].LastIndexOf(',');
+                string[] TempFinalData = { sLeaderboardData[i].Substring(0, nComma), sLeaderboardData[i].Substring(nComma + 1) };
                 Debug.Log("ScoreData: " + TempFinalData[0] + " - " + TempFinalData[1]);
                 tmp_LeaderboardNames[i].text = TempFinalData[0];
                 tmp_LeaderboardScores[i].text = TempFinalData[1];

@@ -179,9 +179,9 @@ public class GSCSVImporter : MonoBehaviour
             string sItemToSave = listOfSatellites[i].sRegion + "," + listOfSatellites[i].sCountry + "," +
                                  listOfSatellites[i].sName + "," + listOfSatellites[i].sCollected + "," + listOfSatellites[i].sSaveID;
 
-            // Keys are "sat" plus the list index. LoadAllSatelliteData reads them back by the same
-            // index, so saved data only lines up while the file keeps its row order.
-            PlayerPrefs.SetString("sat" + i, sItemToSave);
+            // Keys are "sat" plus the region key and the list index. LoadAllSatelliteData reads them
+            // back by the same index, so saved data only lines up while the file keeps its row order.
+            PlayerPrefs.SetString("sat" + sRegionSelected.ToLower() + i, sItemToSave);
 
         }
 
@@ -189,10 +189,11 @@ public class GSCSVImporter : MonoBehaviour
 
     public void DeleteAllSatelliteData()
     {
-        // This clears only keys sat0 to sat3499. A region with more rows keeps its later keys.
+        // This clears only the selected region's keys 0 to 3499. A region with more rows keeps its
+        // later keys.
         for (int i = 0; i < 3500; i++)
         {
-            PlayerPrefs.SetString("sat" + i, "");
+            PlayerPrefs.SetString("sat" + sRegionSelected.ToLower() + i, "");
 
         }
     }
@@ -201,7 +202,7 @@ public class GSCSVImporter : MonoBehaviour
     {
         for (int i = 0; i < listOfSatellites.Count; i++)
         {
-            string sItemFromSave = PlayerPrefs.GetString("sat" + i);
+            string sItemFromSave = PlayerPrefs.GetString("sat" + sRegionSelected.ToLower() + i);
             if (sItemFromSave != null && sItemFromSave.Length > 0)
             {
                 // Saved entries must hold exactly the five fields written by SaveAllSatelliteData.
@@ -371,22 +372,16 @@ public class GSCSVImporter : MonoBehaviour
 
     public void SetupGetNext()
     {
-        //just always remove the first searchable satelite
-        //since it has been collected previously
-        int nAmtToRemove = 0;
-        // This counts collected satellites anywhere in the list but removes that many from the
-        // front of the queue. The queue is therefore correct only when collected satellites are
-        // the leading rows in file order.
-        for (int i = 0; i < listOfSatellites.Count; i++)
+        // Removes each collected satellite from the queue at its own place, from the back so the
+        // indexes ahead stay valid. The queue still lines up with listOfSatellites, in file order.
+        for (int i = listOfSatellites.Count - 1; i >= 0; i--)
         {
             if (listOfSatellites[i].sCollected == "true")
             {
-                nAmtToRemove++;
+                ListNameOfSatellite.RemoveAt(i);
+                ListNameOfCountry.RemoveAt(i);
+                ListNameOfRegion.RemoveAt(i);
             }
-        }
-        for (int i = 0; i < nAmtToRemove; i++)
-        {
-            RemoveNext();
         }
     }
 
@@ -493,11 +488,11 @@ public class GSCSVImporter : MonoBehaviour
     private void LoadDataFromFile(string sFilePath)
     {
 
-        // Data files are read from the Resources folder under Application.dataPath as ISO-8859-1
-        // text. The path is also shown in txtDebug.
+        // Data files are loaded from Resources (packed in a built player) and read as ISO-8859-1
+        // text. Their place under Application.dataPath is shown in txtDebug.
         string directory = Application.dataPath + "/Resources/";
         txtDebug.text = directory + sFilePath;
-        StreamReader streamReader = new StreamReader(directory + sFilePath, System.Text.Encoding.GetEncoding("iso-8859-1"));
+        using StreamReader streamReader = new StreamReader(new MemoryStream(Resources.Load<TextAsset>(Path.GetFileNameWithoutExtension(sFilePath)).bytes), System.Text.Encoding.GetEncoding("iso-8859-1"));
         // This reads and discards the header row, so the first line of every file is never loaded
         // as a satellite.
         foreach (var item in streamReader.ReadLine().Split(','))
@@ -573,7 +568,7 @@ public class GSCSVImporter : MonoBehaviour
 
         string directory = Application.dataPath + "/Resources/";
         txtDebug.text = directory + sFilePath;
-        StreamReader streamReader = new StreamReader(directory + sFilePath, System.Text.Encoding.GetEncoding("iso-8859-1"));
+        using StreamReader streamReader = new StreamReader(new MemoryStream(Resources.Load<TextAsset>(Path.GetFileNameWithoutExtension(sFilePath)).bytes), System.Text.Encoding.GetEncoding("iso-8859-1"));
         foreach (var item in streamReader.ReadLine().Split(','))
         {
 

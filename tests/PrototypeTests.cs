@@ -139,6 +139,22 @@ public class PrototypeTests : SceneTest
 		Assert.Equal("ES-03", Satellite);
 		Assert.Equal(new[] { "true", "true", "false", "false", "false" }, Importer.listOfSatellites.Select(s => s.sCollected));
 
+		// Each region keeps its own saved satellites; one discarded by a failed answer comes back.
+		Region("free");
+		Assert.Equal("FR-01", Satellite);
+		Importer.SATCorrect();
+		Importer.GetNext();
+		Importer.SATFailed();
+		Importer.GetNext();
+		Importer.SATCorrect();
+		Engine.Key(KeyCode.S);
+		Region("free");
+		Assert.Equal("FR-01", Satellite);
+		Importer.GetNext();
+		Assert.StartsWith("FR-04", Importer.GetNext());
+		Region("europeanskies");
+		Assert.Equal("ES-03", Satellite);
+
 		Importer.DeleteAllSatelliteData();
 		Region("europeanskies");
 		Assert.Equal("ES-01", Satellite);

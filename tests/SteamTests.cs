@@ -92,10 +92,12 @@ public class SteamTests : SceneTest
 	}
 
 	[Fact]
-	public void AnUnknownBoardFailsAndLeavesTheRowsAlone()
+	public void AnEmptyOrUnknownBoardLeavesTheRowsAlone()
 	{
 		Upload("Ann", "ReactionTime", 12);
 		Show("ReactionTime");
+		Engine.Wait(1);
+		Show("TestLeaderboard");
 		Engine.Wait(1);
 
 		board.AddNewScore("Nope", 3);

@@ -33,8 +33,7 @@ namespace LanvoLix
         private RegionData LoadRegion(string _fileName)
         {
             RegionData region = null;
-            string directory = Application.dataPath + "/Resources/";
-            using (StreamReader streamReader = new StreamReader(directory + _fileName + ".csv", System.Text.Encoding.GetEncoding("iso-8859-1")))
+            using (StreamReader streamReader = new StreamReader(new MemoryStream(Resources.Load<TextAsset>(_fileName).bytes), System.Text.Encoding.GetEncoding("iso-8859-1")))
             {
                 // Skip the header row.
                 streamReader.ReadLine();

@@ -74,13 +74,13 @@ namespace LanvoLix
             // so any write path that skips Save leaves them stale in the file.
             gameSaveData.money = GameManager.main.money;
             gameSaveData.dataTB = GameManager.main.grandTotalDataCollected;
-            if (!Directory.Exists(Application.dataPath + "/" + saveDirectoryName))
+            if (!Directory.Exists(Application.persistentDataPath + "/" + saveDirectoryName))
             {
-                Directory.CreateDirectory(Application.dataPath + "/" + saveDirectoryName);
+                Directory.CreateDirectory(Application.persistentDataPath + "/" + saveDirectoryName);
             }
             // StreamWriter overwrites the whole file each time; the save is the full JSON
             // snapshot, not an append.
-            using (StreamWriter streamWriter = new StreamWriter(Application.dataPath + "/" + saveDirectoryName + "/" + saveFileName))
+            using (StreamWriter streamWriter = new StreamWriter(Application.persistentDataPath + "/" + saveDirectoryName + "/" + saveFileName))
             {
 
                 // A new SaveData is built with the current time, but settingsData comes from the
@@ -97,9 +97,9 @@ namespace LanvoLix
         public void Load()
         {
             //If the save directory exists
-            if (Directory.Exists(Application.dataPath + "/" + saveDirectoryName) && File.Exists(Application.dataPath + "/" + saveDirectoryName + "/" + saveFileName))
+            if (Directory.Exists(Application.persistentDataPath + "/" + saveDirectoryName) && File.Exists(Application.persistentDataPath + "/" + saveDirectoryName + "/" + saveFileName))
             {
-                using (StreamReader streamReader = new StreamReader(Application.dataPath + "/" + saveDirectoryName + "/" + saveFileName))
+                using (StreamReader streamReader = new StreamReader(Application.persistentDataPath + "/" + saveDirectoryName + "/" + saveFileName))
                 {
                     // load the save data into the game
                     saveData = JsonUtility.FromJson<SaveData>(streamReader.ReadToEnd());
@@ -140,11 +140,11 @@ namespace LanvoLix
             }
             else // create a save
             {
-                Debug.Log("Save directory: " + Application.dataPath + "/" + saveDirectoryName + " not found, creating one!");
+                Debug.Log("Save directory: " + Application.persistentDataPath + "/" + saveDirectoryName + " not found, creating one!");
 
-                if (!Directory.Exists(Application.dataPath + "/" + saveDirectoryName))
+                if (!Directory.Exists(Application.persistentDataPath + "/" + saveDirectoryName))
                 {
-                    Directory.CreateDirectory(Application.dataPath + "/" + saveDirectoryName);
+                    Directory.CreateDirectory(Application.persistentDataPath + "/" + saveDirectoryName);
                 }
                 InitializeGameData();
                 Save();
@@ -160,12 +160,12 @@ namespace LanvoLix
         /// </summary>
         public void FactoryReset()
         {
-            DirectoryInfo dir = new DirectoryInfo(Application.dataPath + "/" + saveDirectoryName);
+            DirectoryInfo dir = new DirectoryInfo(Application.persistentDataPath + "/" + saveDirectoryName);
             foreach (System.IO.FileInfo file in dir.GetFiles())
             {
                 File.Delete(file.FullName);
             }
-            Directory.Delete(Application.dataPath + "/" + saveDirectoryName);
+            Directory.Delete(Application.persistentDataPath + "/" + saveDirectoryName);
         }
 
         /// <summary>

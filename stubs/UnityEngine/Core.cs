@@ -1,5 +1,5 @@
 // Stand-in for Unity's core services (UnityEngine): Time, Input, KeyCode, Debug, Application,
-// PlayerPrefs, the Inspector attributes, Screen, QualitySettings, Cursor. State is set by the host.
+// Resources, PlayerPrefs, the Inspector attributes, Screen, QualitySettings, Cursor. State is set by the host.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -80,6 +80,23 @@ namespace UnityEngine
 			get => path ?? AppContext.BaseDirectory.TrimEnd('/', '\\');
 			set { path = value; PlayerPrefs.Reset(); }
 		}
+		/// <summary>The per-user folder for written data: here the same folder.</summary>
+		public static string persistentDataPath => dataPath;
+	}
+
+	/// <summary>Assets under Resources/ in the data folder, by name without extension.</summary>
+	public static class Resources
+	{
+		public static T Load<T>(string path) where T : TextAsset
+		{
+			string file = Directory.GetFiles(Path.GetDirectoryName(Application.dataPath + "/Resources/" + path), Path.GetFileName(path) + ".*").FirstOrDefault();
+			return file == null ? null : (T)new TextAsset { bytes = System.IO.File.ReadAllBytes(file) };
+		}
+	}
+
+	public class TextAsset : Object
+	{
+		public byte[] bytes;
 	}
 
 	/// <summary>Keys kept in a JSON file beside the data.</summary>
