@@ -216,8 +216,8 @@ public class GSCSVImporter : MonoBehaviour
             }
         }
 
-        // Saved flags must be applied before SetupGetNext, because it counts "true" flags to
-        // decide how much of the queue to skip.
+        // Saved flags must be applied before SetupGetNext, because it takes the satellites flagged
+        // "true" out of the queue.
         SetupGetNext();
         GetNext();
     }
