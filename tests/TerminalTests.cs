@@ -297,6 +297,24 @@ public class TerminalTests : SceneTest
 	}
 
 	[Fact]
+	public void StatsWindowGoesBackAndReopensOnTheRegions()
+	{
+		Start();
+		Open("StatWindow");
+		var sw = Get<StatWindowManager>("StatWindow");
+		Keys(KeyCode.D, KeyCode.D, KeyCode.Return, KeyCode.S, KeyCode.S, KeyCode.Escape, KeyCode.D);
+		Assert.Equal(0, sw.curSelectedBtn); // back on the regions, the first key starts anew
+		Assert.Equal(Color.white, sw.countryButtons[1].text.color);
+		Keys(KeyCode.Return, KeyCode.W, KeyCode.Return, KeyCode.W); // no key moves on the satellites
+		Assert.Equal((StatWindowStates.Sattelites, -1), (sw.currentState, sw.curSelectedBtn));
+		Keys(KeyCode.Escape, KeyCode.S);
+		sw.gameObject.SetActive(false);
+		Open("StatWindow");
+		Assert.True(sw.regionButtonsParent.gameObject.activeInHierarchy && !sw.countriesPanel.gameObject.activeInHierarchy);
+		Assert.Equal((-1, Color.white), (sw.curSelectedBtn, sw.countryButtons[0].text.color));
+	}
+
+	[Fact]
 	public void SettingsOptionsWrapApplySaveAndLoad()
 	{
 		Start();

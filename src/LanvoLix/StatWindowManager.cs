@@ -42,11 +42,19 @@ namespace LanvoLix{
             }
         }
         private void OnEnable() {
+            if(curSelectedBtn != -1)
+            {
+                CurSelectedButton().OnDeselectButton();
+            }
+            curSelectedBtn = -1;
             currentState = StatWindowStates.Regions;
+            for (int i = 0; i < pages.Length; i++)
+            {
+                pages[i].gameObject.SetActive((i == (int)currentState));
+            }
         }
         /// <summary>
-        /// Sattelites returns 0 here, so direction keys on that page pass a zero count to
-        /// Navigation.
+        /// Sattelites returns 0 here, so direction keys do nothing on that page.
         /// </summary>
         private int ButtonCount()
         {
@@ -78,7 +86,7 @@ namespace LanvoLix{
         }
         void Update()
         {
-          if(Input.GetKeyDown(KeyCode.W))
+          if(Input.GetKeyDown(KeyCode.W) && ButtonCount() > 0)
           {
               // Deselect the old button before the index changes, or it keeps its hover state.
               if(curSelectedBtn != -1)
@@ -91,7 +99,7 @@ namespace LanvoLix{
               curSelectedBtn = Navigation(curSelectedBtn, ButtonCount(),0,1,-1,1);
               CurSelectedButton().OnSelectButton();
           }
-          if(Input.GetKeyDown(KeyCode.S))
+          if(Input.GetKeyDown(KeyCode.S) && ButtonCount() > 0)
           {
               if(curSelectedBtn != -1)
               {
@@ -101,7 +109,7 @@ namespace LanvoLix{
               curSelectedBtn = Navigation(curSelectedBtn, ButtonCount(), 0,1,1,1);
               CurSelectedButton().OnSelectButton();
           }
-          if(Input.GetKeyDown(KeyCode.A))
+          if(Input.GetKeyDown(KeyCode.A) && ButtonCount() > 0)
           {
               if(curSelectedBtn != -1)
               {
@@ -110,7 +118,7 @@ namespace LanvoLix{
               curSelectedBtn = Navigation(curSelectedBtn, ButtonCount(), -1,1,0,1);
               CurSelectedButton().OnSelectButton();
           }
-          if(Input.GetKeyDown(KeyCode.D))
+          if(Input.GetKeyDown(KeyCode.D) && ButtonCount() > 0)
           {
               if(curSelectedBtn != -1)
               {
@@ -138,6 +146,11 @@ namespace LanvoLix{
                   Debug.Log("Exit Stats");
                   return;
               }
+            if(curSelectedBtn != -1)
+            {
+                CurSelectedButton().OnDeselectButton();
+            }
+            curSelectedBtn = -1;
             // Going back relies on the enum values being consecutive: Sattelites to Countries to
             // Regions.
             int num = (int)currentState - 1;
