@@ -435,6 +435,9 @@ public class TerminalTests : SceneTest
 	{
 		Start();
 		GameManager.main.SkipSatellites(1);
+		var panel = Scenes.SceneLoader.Add<BoxCollider>("Panel", Db.transform); // a collider behind the rows
+		panel.gameObject.layer = LayerMask.NameToLayer("UI");
+		(panel.transform.position, panel.size) = (new Vector3(1000, 600, 20), new Vector3(600, 700, 1));
 		Browse(0);
 		Mouse(1000, 880);
 		Assert.Same(Db.dbButtons[0], Db.selectedButton);
@@ -442,10 +445,13 @@ public class TerminalTests : SceneTest
 		Assert.Same(Db.dbButtons[1], Db.selectedButton);
 		Mouse(1000, 700);
 		Assert.Same(Db.dbButtons[1], Db.selectedButton);
-		Click(1000, 880);
+		Click(1000, 880); // the selected row opens through the panel
+		Assert.Equal("SATELLITES", Db.subtitleTxt.text);
 		Mouse(1200, 140);
 		Assert.Equal(Color.green, Engine.Find("Next").GetComponent<MeshRenderer>().material.color);
-		Engine.Key(KeyCode.Mouse0);
+		Click(1000, 880); // onto a row: the 3D button is no longer hovered nor clicked
+		Assert.Equal((Color.white, 0), (Engine.Find("Next").GetComponent<MeshRenderer>().material.color, Db.curPage));
+		Click(1200, 140);
 		Assert.Equal(1, Db.curPage); // clicked once, by the database alone
 		Mouse(1700, 1000);
 		Assert.Equal(Color.white, Engine.Find("Next").GetComponent<MeshRenderer>().material.color);

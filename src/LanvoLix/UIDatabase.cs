@@ -115,7 +115,7 @@ namespace LanvoLix
                 // thisclick records whether the cursor is over a row this frame. A mouse click
                 // acts only when it is set, so a stale keyboard selection isn't triggered by
                 // clicking empty space.
-                thisclick = row;
+                if (row != null) thisclick = row;
                 if (row != null && row != selectedButton)
                 {
                     if (selectedButton != null)
@@ -127,10 +127,12 @@ namespace LanvoLix
                     break;
                 }
             }
+            Button3d firstButton3d = null;
             foreach (RaycastHit screenHit in screenHits)
             {
                 Button3d button3d = screenHit.transform.GetComponent<Button3d>();
-                if (button3d != null && button3d != selectedButton)
+                if (firstButton3d == null) firstButton3d = button3d;
+                if (firstButton3d != null && firstButton3d != selectedButton3d)
                 {
                     if (selectedButton3d != null)
                     {
@@ -141,9 +143,9 @@ namespace LanvoLix
                     break;
                 }
             }
-            // The 3D button hover is dropped only when nothing is hit. Row selection, by contrast,
+            // The 3D button hover is dropped when no 3D button is hit. Row selection, by contrast,
             // persists with the mouse away, so keyboard navigation can keep it.
-            if (screenHits.Length == 0)
+            if (screenHits.Length == 0 || firstButton3d == null)
             {
                 if (selectedButton3d != null)
                 {
