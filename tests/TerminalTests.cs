@@ -264,6 +264,11 @@ public class TerminalTests : SceneTest
 		Keys(KeyCode.RightArrow);
 		Assert.Equal((2, 10), (Db.PageCount(), Db.RowCount()));
 		Assert.Equal("C01-S20", Db.dbButtons[9].originalString);
+
+		ColorManager.main.regionStroops[0].colors.AddRange(ColorManager.main.allColors.GetRange(3, 8));
+		Browse(-100);
+		Keys(KeyCode.RightArrow, KeyCode.UpArrow); // the first of two colour pages is full
+		Assert.Same(Db.dbButtons[9], Db.selectedButton);
 	}
 
 	[Fact]

@@ -838,7 +838,7 @@ namespace LanvoLix
                 }
                 else if (curPage > 0 && curPage <= colorFailPages)
                 {
-                    if (ColorManager.main.AvailableColors().Count % 10 == 0)
+                    if (curPage < colorFailPages || ColorManager.main.AvailableColors().Count % 10 == 0)
                     {
                         return 10;
                     }
