@@ -463,7 +463,13 @@ public class TerminalTests : SceneTest
 		Keys(KeyCode.Q, KeyCode.Q);
 
 		Open("DarkWeb");
-		Click(1100, 140);
+		var behind = Scenes.SceneLoader.Make("Behind", Engine.Find("DarkWeb").transform); // a second 3D button behind Invest
+		behind.layer = LayerMask.NameToLayer("Button3d");
+		behind.transform.position = new Vector3(1100, 140, 20);
+		behind.AddComponent<BoxCollider>().size = new Vector3(160, 60, 1);
+		behind.AddComponent<Button3d>();
+		Mouse(1100, 140);
+		Click(1100, 140); // the hover stays on the first one hit
 		Assert.Equal(1, Get<DarkWebUI>("DarkWeb").investLevel);
 		Assert.Equal(Color.green, Engine.Find("Invest").GetComponent<MeshRenderer>().material.color);
 

@@ -52,7 +52,7 @@ namespace LanvoLix
             foreach (RaycastHit hit in uiAnglesHit)
             {
                 Button3d button = hit.transform.GetComponent<Button3d>();
-                if (button != null)
+                if (button != null && firstButton == null)
                 {
                     firstButton = button;
                 }
