@@ -424,9 +424,9 @@ namespace LanvoLix
         // Apply scroll values instantly
         private void ApplyScroll(int id)
         {
-            // Turns the wheel Mathf.Abs(id) steps without animation, with the direction taken from
-            // curID compared to id.
-            for (int i = 0; i < Mathf.Abs(id); i++)
+            // Turns the wheel from curID to id, Mathf.Abs(id - curID) steps without animation, with
+            // the direction taken from curID compared to id.
+            for (int i = 0; i < Mathf.Abs(id - curID); i++)
             {
                 // Move To Back
                 if (curID > id)
