@@ -143,6 +143,7 @@ namespace LanvoLix
                 yield return new WaitForEndOfFrame();
                 t += Time.deltaTime;
             }
+            _light.intensity = _b;
 
         }
 
@@ -315,6 +316,7 @@ namespace LanvoLix
                 yield return new WaitForEndOfFrame();
                 t += Time.deltaTime;
             }
+            _text.color = new Color(_text.color.r, _text.color.g, _text.color.b, _b);
         }
 
     }
