@@ -28,6 +28,7 @@ namespace LanvoLix
         public TMP_Text text;
         public Color wrongKeyColor;
         private Color normalColor;
+        private Coroutine colorFade;
         public GameObject warningText;
 
         #region INITING
@@ -173,8 +174,10 @@ namespace LanvoLix
 
         public void Assign(int _keyID)
         {
-            // Stops a running light ease or red fade so two coroutines don't write at once.
+            // Stops a running light ease or red fade so two coroutines don't write at once, and
+            // puts the label back to its normal colour.
             StopAllCoroutines();
+            text.color = normalColor;
             readyToAssign = false;
             assignedKeyCodeID = _keyID;
             PlayMakerUtils.SendEventToGameObjectFsmByName(null, warningText, "FSM", "EXIT");
@@ -206,7 +209,7 @@ namespace LanvoLix
 
         public void Fail()
         {
-            StopAllCoroutines();
+            if (colorFade != null) StopCoroutine(colorFade);
             anim.Play("Shortcut_Shake");
             SoundManager.main.PlayOneShot("Fail" + failSeq.ToString());
             failSeq++;
@@ -214,7 +217,7 @@ namespace LanvoLix
             {
                 failSeq = 1;
             }
-            StartCoroutine(IEaseLinearColorRender(Color.red, normalColor, 0.2f));
+            colorFade = StartCoroutine(IEaseLinearColorRender(wrongKeyColor, normalColor, 0.2f));
         }
         #endregion
 
@@ -238,8 +241,8 @@ namespace LanvoLix
 
 
         /// <summary>
-        /// Linear fade, which Fail runs from red back to normalColor over 0.2 s. Color.Lerp clamps
-        /// an overshooting t, and _colB is written at the end.
+        /// Linear fade, which Fail runs from wrongKeyColor back to normalColor over 0.2 s.
+        /// Color.Lerp clamps an overshooting t, and _colB is written at the end.
         /// </summary>
         public IEnumerator IEaseLinearColorRender(Color _colA, Color _colB, float _dur)
         {
