@@ -51,11 +51,11 @@ public class DatabaseRowUI : MonoBehaviour
     {
         CalculateMaxTextPosition();
 
-        // These are reapplied every frame, so the encrypted flag alone decides both colors and
-        // whether the two lights are on.
+        // These are reapplied every frame, so the encrypted flag decides both colors and whether
+        // the general light is on; the arrow light is on only while the arrow shows as well.
         titleText.color = encrypted ? UIDatabase.main.encryptedColor : originalColor;
         arrow.color = encrypted ? UIDatabase.main.encryptedArrowColor : originalArrowColor;
-        arrowLight.enabled = !encrypted;
+        arrowLight.enabled = !encrypted && arrow.enabled;
         generalLight.enabled = !encrypted;
 
         if (encrypted)

@@ -78,7 +78,7 @@ public class SignalAnalyzerUI : MonoBehaviour
 
         for (int i = 0; i < lines.Count; i++)
         {
-            if (i < _linesToColor - 1)
+            if (i < _linesToColor)
             {
                 lines[i].color = lineNormalColor;
             }

@@ -13,6 +13,7 @@ public class TMPBounds : MonoBehaviour
 
     private void OnDrawGizmos()
     {
+        if (text == null) text = GetComponent<TMP_Text>();
         // Marks the right edge of the text. The bounds are unscaled, so the mark matches only at
         // unit scale.
         Gizmos.DrawSphere(text.transform.position + text.textBounds.center + (Vector3.right * text.textBounds.size.x / 2), 0.2f);
