@@ -98,12 +98,12 @@ public class NPC_OBJECTIVES : MonoBehaviour
 
 
             // The loop also tests index 0, so its final state comes from this band test, not the
-            // check above. A count exactly equal to a threshold falls in no band.
+            // check above. A count equal to a threshold falls in the band that starts there.
             for (int i = 0; i < ObjectivesList.Count; i++)
             {
                 if (i != ObjectivesList.Count - 1)
                 {
-                    if (nStroopsComplete > ObjectivesList[i].nTotalStroops &&
+                    if (nStroopsComplete >= ObjectivesList[i].nTotalStroops &&
                         nStroopsComplete < ObjectivesList[i + 1].nTotalStroops)
                     {
                         ObjectivesList[i].bOjectiveAchieved = true;
@@ -118,8 +118,8 @@ public class NPC_OBJECTIVES : MonoBehaviour
 
             }
 
-            // The last objective is achieved only when the count is strictly above its threshold.
-            if (nStroopsComplete > ObjectivesList[ObjectivesList.Count - 1].nTotalStroops)
+            // The last objective is achieved once the count reaches its threshold.
+            if (nStroopsComplete >= ObjectivesList[ObjectivesList.Count - 1].nTotalStroops)
             {
                 ObjectivesList[ObjectivesList.Count - 1].bOjectiveAchieved = true;
                 PlayerPrefs.SetInt(ObjectivesList[ObjectivesList.Count - 1].sObjectiveName, 1);

@@ -76,12 +76,14 @@ public class PrototypeTests : SceneTest
 	public void P3_ObjectiveCountMovesTheAchievedBandAndResets()
 	{
 		Start();
-		for (int i = 0; i < 3; i++) Objectives.IncreaseObjectiveCount();
-		Assert.True(Objectives.bIsObjectiveUnlocked("stroops_2"));
+		for (int i = 0; i < 2; i++) Objectives.IncreaseObjectiveCount();
+		Assert.True(Objectives.bIsObjectiveUnlocked("stroops_2")); // a count equal to the threshold reaches it
 		Objectives.IncreaseObjectiveCount();
+		Assert.True(Objectives.bIsObjectiveUnlocked("stroops_2"));
 		Objectives.IncreaseObjectiveCount();
 		Assert.False(Objectives.bIsObjectiveUnlocked("stroops_2"));
 		Assert.True(Objectives.bIsObjectiveUnlocked("stroops_4"));
+		Assert.Equal(1, PlayerPrefs.GetInt("stroops_4"));
 
 		Objectives.ResetAllObjectives();
 		Assert.Equal(0, Objectives.HowManyStroopsCompleted());
