@@ -199,11 +199,14 @@ public class GameTests : SceneTest
 		Start();
 		Assert.Equal(1f, Gm.GetMultiplierNew());
 		Gm.drones = 10;
-		Assert.Equal(1.45f, Gm.GetMultiplierNew(), 3);
+		Assert.Equal(1.5f, Gm.GetMultiplierNew(), 3); // each tier ends on its own multiplier
+		Gm.drones = 30;
+		Assert.Equal(2f, Gm.GetMultiplierNew(), 3); // halfway through the tier from 10 to 50
+		Assert.Equal(2f, Gm.GetMultiplierBasedOnDrones(30), 3);
 		Gm.drones = 1000;
 		Assert.Equal(4f, Gm.GetMultiplierNew());
 		Gm.drones = 50;
-		Assert.Equal("x2.3", Gm.GetMultiplierString());
+		Assert.Equal("x2.5", Gm.GetMultiplierString());
 
 		Gm.StartTheTimer();
 		Gm.RecordClick(true, false, false);
@@ -211,7 +214,7 @@ public class GameTests : SceneTest
 		Assert.Equal("x2", Gm.multiplierTxt.text);
 		Assert.Equal("STS-03", Gm.txtSatteliteName.text);
 		Gm.GetNext();
-		Assert.Equal("STS-05", Gm.txtSatteliteName.text);
+		Assert.Equal("STS-06", Gm.txtSatteliteName.text); // two halves make a third satellite
 	}
 
 	[Fact]

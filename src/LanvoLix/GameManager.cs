@@ -128,10 +128,10 @@ namespace LanvoLix {
 			for (int i = 0; i < regionsBalance.Count; i++)
 			{
 				if(drones <= regionsBalance[i].dronesAtStart){
-					// The lerp fraction is divided by the tier's own dronesAtStart, not by the
-					// width of the tier, so for later tiers it may not reach 1 at the tier
+					// The lerp fraction runs over the tier's width, from the previous tier's
+					// dronesAtStart (1 for the first tier) to its own, so it reaches 1 at the tier
 					// boundary. Lerp clamps the fraction to 0..1.
-					return Mathf.Lerp(i == 0 ? 1 : regionsBalance[i-1].endMultiplier(), regionsBalance[i].endMultiplier(), (float)(drones - (i == 0 ? 1 : regionsBalance[i-1].dronesAtStart)) / (float)(regionsBalance[i].dronesAtStart));
+					return Mathf.Lerp(i == 0 ? 1 : regionsBalance[i-1].endMultiplier(), regionsBalance[i].endMultiplier(), (float)(drones - (i == 0 ? 1 : regionsBalance[i-1].dronesAtStart)) / (float)(regionsBalance[i].dronesAtStart - (i == 0 ? 1 : regionsBalance[i-1].dronesAtStart)));
 				}
 			}
 			// Throws on an empty regionsBalance list.
@@ -145,7 +145,7 @@ namespace LanvoLix {
 			for (int i = 0; i < regionsBalance.Count; i++)
 			{
 				if(_drones <= regionsBalance[i].dronesAtStart){
-					return Mathf.Lerp(i == 0 ? 1 : regionsBalance[i-1].endMultiplier(), regionsBalance[i].endMultiplier(), (float)(_drones - (i == 0 ? 1 : regionsBalance[i-1].dronesAtStart)) / (float)(regionsBalance[i].dronesAtStart));
+					return Mathf.Lerp(i == 0 ? 1 : regionsBalance[i-1].endMultiplier(), regionsBalance[i].endMultiplier(), (float)(_drones - (i == 0 ? 1 : regionsBalance[i-1].dronesAtStart)) / (float)(regionsBalance[i].dronesAtStart - (i == 0 ? 1 : regionsBalance[i-1].dronesAtStart)));
 				}
 			}
 			return regionsBalance[regionsBalance.Count - 1].endMultiplier();
