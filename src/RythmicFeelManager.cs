@@ -175,9 +175,8 @@ public class RythmicFeelManager : MonoBehaviour
 				playerTestTimeStarted = Time.time;
 			}
 			beatTimesTest.Add(Time.time - playerTestTimeStarted);
-			// Clicks per minute since the first click; the first click itself gives 0 because the
-			// count minus one is 0.
-			playerBPM = (beatTimesTest.Count - 1) / (Time.time - playerTestTimeStarted) * 60;
+			// Clicks per minute since the first click; the first click itself gives 0.
+			playerBPM = beatTimesTest.Count > 1 ? (beatTimesTest.Count - 1) / (Time.time - playerTestTimeStarted) * 60 : 0;
 			clickTimes.Add(Time.time);
 		}
 	}
@@ -193,6 +192,7 @@ public class RythmicFeelManager : MonoBehaviour
 		play = true;
 		timeStarted = Time.time;
 		playerTestTimeStarted = 0;
+		beatTimesTest.Clear();
 		isRFActive = false;
 	}
 

@@ -117,6 +117,12 @@ public class SkillsTests : SceneTest
 		Assert.True(Printed("audio RF_Incorrect"));
 		Assert.Equal(0, Rf.correctAnswersInARow);
 
+		Rf.StartPlay(120); // a new session counts only its own clicks
+		ClickOnBeats(1);
+		Assert.Equal(0f, Rf.playerBPM);
+		ClickOnBeats(2);
+		Assert.Equal(120f, Rf.playerBPM, 0);
+
 		Rf.LevelUp(); Rf.LevelUp(); Rf.LevelUp();
 		Assert.Equal(3, Save.gameSaveData.rfLevel);
 		Assert.Equal(Rf.levelValues[3], Rf.GetRFSkipAmount());
