@@ -66,6 +66,14 @@ public class GameTests : SceneTest
 		Assert.All(Gm.chips, c => Assert.True(c.activeSelf));
 		var npc = NPCNameGenerator.main.tmpText.text;
 		Assert.Equal(8, System.Text.RegularExpressions.Regex.Matches(npc, "<color=#" + ColorUtility.ToHtmlStringRGBA(DataManager.main.regionColors[0].regionColor)).Count);
+
+		var gen = NPCNameGenerator.main; // a slice of spaces; slices under one character wide
+		foreach (var (template, shown) in new[] { ("AB   DEFGHIJKLMN", 8), ("SECU", 4) })
+		{
+			gen.originalText = template;
+			Assert.True(System.Threading.Tasks.Task.Run(() => gen.Generate(shown / 8f, 0)).Wait(2000));
+			Assert.Equal(shown, System.Text.RegularExpressions.Regex.Matches(gen.tmpText.text, "<color=#[0-9A-F]+>[A-Z]</color>").Count);
+		}
 	}
 
 	[Fact]

@@ -38,7 +38,8 @@ namespace LanvoLix
 
         /// <summary>
         /// Each code-name character replaces one non-space template character, picked in its own
-        /// slice of width originalText.Length / npcName.Length. E.g. 40 chars and an 8-letter name
+        /// slice of width originalText.Length / npcName.Length (or the first usable one after the
+        /// slice when it has none). E.g. 40 chars and an 8-letter name
         /// give slices 5 wide, and at 50% four letters show.
         /// </summary>
         public void Generate(float _percentage, int _region)
@@ -57,9 +58,9 @@ namespace LanvoLix
             for (int i = 0; i < totalChars; i++)
             {
                 cur = (int)UnityEngine.Random.Range((i) * widthPerNpcChar, (i + 1) * widthPerNpcChar);
-                // This loop keeps drawing until the index is past the previous one and not a
-                // space; a slice with no usable character never exits.
-                while (cur <= prev || originalText[cur] == ' ') { cur = (int)UnityEngine.Random.Range((i) * widthPerNpcChar, (i + 1) * widthPerNpcChar); }
+                // An index not past the previous one, or on a space, moves on to the next usable
+                // character, so a slice of spaces or under one character wide uses the next one.
+                while (cur <= prev || originalText[cur] == ' ') { cur++; }
                 prev = cur;
                 randomIndexes.Add(cur);
             }
