@@ -900,10 +900,9 @@ namespace LanvoLix {
 					yield return null;
 					t += Time.deltaTime;
 				}
-				chipsRenders[chipID].material.color = toC;
+				chipsRenders[chipID].material.color = fromC;
 				// Restarts itself forever, so the pulse only ends through StopCoroutine or
-				// StopAllCoroutines. The final colour is toC, which makes each cycle snap back
-				// after fading toward fromC.
+				// StopAllCoroutines. Each cycle ends back on fromC, where the next one starts.
 				fadeInOutRoutine = StartCoroutine(IFadeInOutChip(chipID, _region));
 		}
 

@@ -84,10 +84,13 @@ namespace LanvoLix
             return (float)wrongClicks / (float)clicks * 100;
         }
         /// <summary>
-        /// Correct clicks per wrong click; 8 correct and 2 wrong give 4.
+        /// Correct clicks per wrong click; 8 correct and 2 wrong give 4. With no wrong clicks it
+        /// is the correct clicks themselves.
         /// </summary>
         public float Ratio()
         {
+            if (wrongClicks == 0)
+                return correctClicks;
             return (float)correctClicks / (float)wrongClicks;
         }
 
@@ -185,10 +188,14 @@ namespace LanvoLix
 
         public float GetInverseControlFailRate()
         {
+            if (totalInverseControl == 0)
+                return 0;
             return (float)wrongInverseControl / (float)totalInverseControl * 100;
         }    
         public float GetFlippedScreenFailRate()
         {
+            if (totalFlippedScreen == 0)
+                return 0;
             return (float)wrongFlippedScreen / (float)totalFlippedScreen * 100;
         }
     }
