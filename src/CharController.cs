@@ -99,7 +99,9 @@ public class CharController : MonoBehaviour
     {
         if (charController.isGrounded)
         {
-
+            // On the ground the displacement starts again from one frame of gravity, which keeps
+            // the controller pressed to the ground, so a walk off a ledge starts falling slowly.
+            jumpVector = jumpGravity * Time.deltaTime;
             if (Input.GetKeyDown(KeyCode.Space))
             {
                 // jumpVector is a per-frame displacement added to Move, not a velocity: jumpForce
@@ -109,8 +111,7 @@ public class CharController : MonoBehaviour
         }
         else
         {
-            // While airborne, jumpGravity accumulates into that displacement; on landing
-            // jumpVector is not reset and keeps its last value.
+            // While airborne, jumpGravity accumulates into that displacement.
             jumpVector += jumpGravity * Time.deltaTime;
         }
     }

@@ -36,11 +36,11 @@ public class SimplePlayerController : MonoBehaviour
         float movementDirectionY = moveDirection.y;
         moveDirection = (forward * curSpeedX) + (right * curSpeedY);
 
-        // moveDirection is rebuilt every frame, so this fall speed does not accumulate: at 60 fps
-        // it is 150 / 60 = 2.5 units/s.
+        // moveDirection is rebuilt every frame, so the fall speed is carried over from the last
+        // frame while in the air: it grows by gravity each second, from 0 on leaving the ground.
         if (!characterController.isGrounded)
         {
-            moveDirection.y -= gravity * Time.deltaTime;
+            moveDirection.y = movementDirectionY - gravity * Time.deltaTime;
         }
 
         characterController.Move(moveDirection * Time.deltaTime);

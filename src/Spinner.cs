@@ -12,8 +12,7 @@ public class Spinner : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Rotates 25 degrees per frame, not per second, so speed follows frame rate: 60 fps gives
-        // 1500 degrees per second.
-        m_Transform.Rotate(new Vector3(0, 0, 25f));
+        // Rotates 1500 degrees per second (25 degrees a frame at 60 fps), whatever the frame rate.
+        m_Transform.Rotate(new Vector3(0, 0, 1500f) * Time.deltaTime);
     }
 }

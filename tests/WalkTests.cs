@@ -59,7 +59,7 @@ public class WalkTests : SceneTest
 		Engine.Axis("Vertical", 0);
 
 		walker.position = new Vector3(10, 1, 0);
-		Engine.Frames(12);
+		Engine.Frames(5);
 		Assert.InRange(walker.position.y, 0.1f, 0.9f);
 		Engine.Wait(1);
 		Assert.Equal(0f, walker.position.y);
