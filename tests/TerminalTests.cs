@@ -63,6 +63,10 @@ public class TerminalTests : SceneTest
 		Start();
 		var texts = ColorManager.main.allTexts;
 		SaveLoadManager.main.RecordClick(true, 0.4f, ColorType.Red, texts[0], false, false);
+		Browse(-100);
+		Keys(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return, KeyCode.Return);
+		Assert.Equal("FAIL REACTION N/A", Rows()[2]); // no wrong click yet
+		Keys(KeyCode.Return, KeyCode.UpArrow, KeyCode.UpArrow);
 		SaveLoadManager.main.RecordClick(true, 0.4f, ColorType.Red, texts[0], false, false);
 		SaveLoadManager.main.RecordClick(false, 0.7f, ColorType.Green, texts[0], false, false);
 		Browse(-100);

@@ -646,8 +646,9 @@ namespace LanvoLix
 
         /// <summary>
         /// Formats one stat for its row. Most stats show a zero value or "N/A" while there are no
-        /// recorded clicks. Flipped-screen and inverse-control rates check their own totals
-        /// instead, and the failure-list entries always read "Expand".
+        /// recorded clicks. Flipped-screen and inverse-control rates and the success and fail
+        /// reaction times check their own totals instead, and the failure-list entries always read
+        /// "Expand".
         /// </summary>
         public string GetStatInfo(StatType _statType)
         {
@@ -683,14 +684,14 @@ namespace LanvoLix
                     else s += SaveLoadManager.main.statistics.AverageReaction().ToString("F2") + "ms";
                     break;
                 case StatType.SuccesReaction:
-                    if (SaveLoadManager.main.statistics.clicks == 0)
+                    if (SaveLoadManager.main.statistics.correctReactionTimes.Count == 0)
                     {
                         s += "N/A";
                     }
                     else s += SaveLoadManager.main.statistics.SuccessReaction().ToString("F2") + "ms";
                     break;
                 case StatType.FailReaction:
-                    if (SaveLoadManager.main.statistics.clicks == 0)
+                    if (SaveLoadManager.main.statistics.incorrectReactionTimes.Count == 0)
                     {
                         s += "N/A";
                     }
